@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IBuyable
+{
+    string description { get; }
+    int price { get; }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IControllable : IGameObject
+{
+    void AddBehavior(IBehavior behavior);
+    void RemoveBehavior(IBehavior behavior);
+}

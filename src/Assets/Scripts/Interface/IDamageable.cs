@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IDamageable : IGameObject
+{
+    bool Hit(IPredator predator, float damage);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IMovable
+{
+    float speed { get; }
+    void StopOnTime(float time);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IMoveInterp
+{
+    bool Init(params Vector3[] points);
+    Vector3 PathInterpolation(float t);
+}

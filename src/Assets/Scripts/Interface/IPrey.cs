@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IPrey : IDamageable, IWatcher
+{
+    void Scarry(IPredator predator);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IWatcher
+{
+    bool CanSee(Transform go);
+}

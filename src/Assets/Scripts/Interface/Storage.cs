@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Storage
+{
+    void save();
+    void load();
+}

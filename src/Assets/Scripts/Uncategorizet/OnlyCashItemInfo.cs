@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OnlyCashItemInfo : MonoBehaviour
+{
+    public UIButton uibItem;
+    public string itemName;
+}

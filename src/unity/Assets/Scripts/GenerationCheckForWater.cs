@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GenerationCheckForWater : MonoBehaviour {
+
+	public Material bad;
+	public Material good;
+	
+	void Awake() {
+	}
+}
