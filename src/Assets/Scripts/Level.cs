@@ -14,6 +14,7 @@ public class Level : MonoBehaviour {
         Resume,
         Tutorial,
         Localization,
+        Recomendation,
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ public class FreeCamera : MonoBehaviour {
 	Vector2 etalonProportion = Vector2.one;
 
 	void Awake() {
-		if(ScreenInfo.current.proportion != proportionType.Wide) {
+		if(ScreenInfo.current.proportion != ScreenInfo.Proportion.FREE) {
 			Destroy(gameObject);
 		}
 	}

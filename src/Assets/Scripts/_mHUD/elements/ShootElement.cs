@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TouchScript.Gestures;
 
 public class ShootElement : HUDElementController {
     public UIButton uibShoot;
