@@ -46,10 +46,11 @@ namespace UnityEngine
 		public static void CancelQuit() { }
 		public static void OpenURL(string url) { Host.openedURLs.Add(url); }
 
+		// the game saves in OnApplicationQuit, then the prefs are written
 		public static void Quit()
 		{
-			PlayerPrefs.Save();
 			World.Broadcast("OnApplicationQuit");
+			PlayerPrefs.Save();
 			Host.quit = true;
 		}
 	}
