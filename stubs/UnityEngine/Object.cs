@@ -113,7 +113,8 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public bool activeSelf { get { return selfActive; } }
-		public bool activeInHierarchy { get { return selfActive && (tr == null || tr.parent == null || tr.parent.go.activeInHierarchy); } }
+		// as in Unity 3: an object's own flag decides, its parent's does not reach it (SetActiveRecursively does)
+		public bool activeInHierarchy { get { return selfActive; } }
 		public bool active
 		{
 			get { return selfActive; }
@@ -141,7 +142,7 @@ namespace UnityEngine
 			return Tree(includeInactive).SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
 		}
 
-		// this object and its descendants, depth first; inactive branches left out unless asked for
+		// this object and its descendants, depth first; inactive ones left out unless asked for
 		internal List<GameObject> Tree(bool includeInactive)
 		{
 			var list = new List<GameObject>();
@@ -151,8 +152,7 @@ namespace UnityEngine
 
 		void Collect(List<GameObject> list, bool all)
 		{
-			if (!all && !activeInHierarchy) return;
-			list.Add(this);
+			if (all || selfActive) list.Add(this);
 			foreach (Transform child in tr.children) child.go.Collect(list, all);
 		}
 

@@ -15,7 +15,7 @@ static class Stage
 		buttons = 0;
 		foreach(Type type in typeof(Game).Assembly.GetTypes())
 			foreach(FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if(!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters)
+				if(!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters && !f.FieldType.IsArray)
 				{
 					if(f.FieldType.IsValueType)
 						f.SetValue(null, Activator.CreateInstance(f.FieldType));

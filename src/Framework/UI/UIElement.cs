@@ -11,8 +11,7 @@ public class UIElement : MonoBehaviour
 		set
 		{
 			visible = value;
-			foreach(Renderer r in GetComponentsInChildren<Renderer>(true))
-				r.enabled = value;
+			gameObject.SetActiveRecursively(value);
 		}
 	}
 

@@ -103,7 +103,6 @@ public class Task : MonoBehaviour {
 	protected void ConfimBonus () {
 		bonus = Mathf.RoundToInt(price * timeLeft / time);
 		Burse.current.AddSomeMoney(reward + bonus);
-		if(taskIndex < MAX_INDEX) taskIndex++;
 	}
 
 	protected virtual void complete () {
@@ -128,6 +127,7 @@ public class Task : MonoBehaviour {
 		}
 		complete();
 		if(Completed != null) Completed(this);
+		if(taskIndex < MAX_INDEX) taskIndex++;
 	}
 
 	void OnTimerTick (Timer t, float deltaTime) {

@@ -44,7 +44,8 @@ public class Environment : MonoBehaviour {
 
 	void Awake() {
 		environment = this;
-		above = false;
+		// counted as above until the first check, so a diver starting under water is reported in it
+		above = true;
 	}
 
 	void OnDestroy() {
