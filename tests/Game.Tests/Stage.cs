@@ -41,9 +41,11 @@ static class Stage
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	public static T Set<T>(T target, string field, object value)
+	// sets scene fields given as name, value, name, value...
+	public static T Set<T>(T target, params object[] fields)
 	{
-		Host.SetField(target, field, value);
+		for(int i = 0; i < fields.Length; i += 2)
+			Host.SetField(target, (string)fields[i], fields[i + 1]);
 		return target;
 	}
 
