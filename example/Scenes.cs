@@ -178,7 +178,7 @@ public static class Scenes
 	}
 
 	// sets scene fields given as name, value, name, value...
-	static T Set<T>(T target, params object[] fields)
+	public static T Set<T>(T target, params object[] fields)
 	{
 		for(int i = 0; i < fields.Length; i += 2) Host.SetField(target, (string)fields[i], fields[i + 1]);
 		return target;

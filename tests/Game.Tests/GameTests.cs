@@ -32,7 +32,7 @@ public class GameTests
 	// the views, buttons and texts the scene gives a menu or HUD element, each in its own place under parent
 	static T Fill<T>(T c, Component parent, params object[] fields) where T : Component
 	{
-		Stage.Set(c, fields);
+		Scenes.Set(c, fields);
 		foreach(FieldInfo f in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
 			if(typeof(UIView).IsAssignableFrom(f.FieldType))
 			{
@@ -57,8 +57,8 @@ public class GameTests
 	{
 		T mc = Stage.Add<T>(null, ui);
 		mc.uilCurrent = Stage.Add<UILayer>(null, mc);
-		mc.preDecorator = Stage.Set(Stage.Add<ShowDecorator>(null, mc), "show", true);
-		mc.preDecorator.decorator = Stage.Set(Stage.Add<GamePauseDecorator>(null, mc), "pause", !(mc is HUDController));
+		mc.preDecorator = Scenes.Set(Stage.Add<ShowDecorator>(null, mc), "show", true);
+		mc.preDecorator.decorator = Scenes.Set(Stage.Add<GamePauseDecorator>(null, mc), "pause", !(mc is HUDController));
 		mc.postDecorator = Stage.Add<ShowDecorator>(null, mc);
 		mc.postDecorator.decorator = Stage.Add<DelayDelegateDecorator>(null, mc);
 		return Fill(mc, mc.uilCurrent, fields);
@@ -73,13 +73,13 @@ public class GameTests
 
 	static T Entry<T>(T item) where T : ObjectivesItem
 	{
-		return Stage.Set(item, "uitvCount", Stage.Text(item), "uivBack", Stage.Add<UIView>(null, item), "itemCount", "item_count");
+		return Scenes.Set(item, "uitvCount", Stage.Text(item), "uivBack", Stage.Add<UIView>(null, item), "itemCount", "item_count");
 	}
 
 	static GalleryController Gallery(Component ui)
 	{
 		GalleryController g = Menu<GalleryController>(ui, "positions", new Vector3[4]);
-		return Stage.Set(g, "uidFish", FishIcons(g.uilCurrent), "galleryItemTemp", Entry(Stage.Add<GalleryItem>(null, g.uilCurrent)));
+		return Scenes.Set(g, "uidFish", FishIcons(g.uilCurrent), "galleryItemTemp", Entry(Stage.Add<GalleryItem>(null, g.uilCurrent)));
 	}
 
 	static void TapAndWait(UIView b)
@@ -93,7 +93,7 @@ public class GameTests
 	{
 		Speargun gun = Player.current.speargun;
 		Fish fish = Population.current.fishes.First(f => f != null && f.type == type && f.healthValue > 0);
-		Stage.Set(fish, "health", 1f);
+		Scenes.Set(fish, "health", 1f);
 		fish.position = gun.transform.position + gun.spear.forward * 0.5f;
 		gun.shot();
 		Host.Step(3);
@@ -112,10 +112,10 @@ public class GameTests
 			UIManager ui = Stage.Ui();
 			objective = Menu<ObjectiveController>(ui, "task", task, "positions", new Vector3[3], "taskFormaterObjectives", "task_objectives",
 				"taskFormatedReward", "task_reward", "taskFormatedItem", "task_objective_item", "taskFormatedDifficulty", "task_level");
-			Stage.Set(objective, "uidFish", FishIcons(objective.uilCurrent), "objectivesItemTemp", Entry(Stage.Add<ObjectivesItem>(null, objective.uilCurrent)));
+			Scenes.Set(objective, "uidFish", FishIcons(objective.uilCurrent), "objectivesItemTemp", Entry(Stage.Add<ObjectivesItem>(null, objective.uilCurrent)));
 			te = Element<TaskElement>(ui, "task", task, "mcObjective", objective, "messageFormatedText", "task_text", "messageFormatedItem", "task_item");
 			Menu<HUDController>(ui, "hudElementController", new HUDElementController[] { te });
-			Stage.Set(Stage.Add<UnlockNextLocation>(null, ui), "task", task, "unlockTaskLevel", 1, "nextLocation", Level.Type.ShallowWater,
+			Scenes.Set(Stage.Add<UnlockNextLocation>(null, ui), "task", task, "unlockTaskLevel", 1, "nextLocation", Level.Type.ShallowWater,
 				"complited", Stage.Text(ui), "failed", Stage.Text(ui), "mcInventory", Stage.Add<InventoryController>(null, ui));
 		});
 		Task t = te.task;
@@ -167,7 +167,7 @@ public class GameTests
 		InventoryController inventory = null;
 		Lagoon(() => {
 			Tutorial tutorial = (Tutorial)Object.FindObjectOfType(typeof(Tutorial));
-			RememberControl remember = Stage.Set(Stage.Add<RememberControl>(null, tutorial), "tutorial", tutorial, "useLoad", true, "description", "tut_swim");
+			RememberControl remember = Scenes.Set(Stage.Add<RememberControl>(null, tutorial), "tutorial", tutorial, "useLoad", true, "description", "tut_swim");
 			tutorial.task = tutorial.task.Prepend(remember).ToArray();
 			UIManager ui = Stage.Ui();
 			inventory = Menu<InventoryController>(ui, "items", new Item.ItemType[0]);
@@ -214,8 +214,8 @@ public class GameTests
 		RecommendationController offer = null;
 		Lagoon(() => {
 			Player p = (Player)Object.FindObjectOfType(typeof(Player));
-			Item fins = Stage.Set(Stage.Add<Fins>(null, p), "player", p, "type", Item.ItemType.Fins);
-			Item tanks = Stage.Set(Stage.Add<AirTanks>(null, p), "player", p, "type", Item.ItemType.AirTanks);
+			Item fins = Scenes.Set(Stage.Add<Fins>(null, p), "player", p, "type", Item.ItemType.Fins);
+			Item tanks = Scenes.Set(Stage.Add<AirTanks>(null, p), "player", p, "type", Item.ItemType.AirTanks);
 			p.itemStore.buyanleItems = new[] { fins, tanks };
 			p.itemStore.AddBoughtItem(Item.ItemType.Fins);
 			UIManager ui = Stage.Ui();
@@ -227,13 +227,13 @@ public class GameTests
 			}
 			object[] store = { "uidItems", infos, "itemStore", p.itemStore, "purchaseController", Fill(Stage.Add<PurchaseController>(null, ui), ui) };
 			Item.ItemType[] types = { fins.type, tanks.type };
-			inventory = Stage.Set(Menu<InventoryController>(ui, "items", types, "positions", new Vector3[2], "mcHUD", Menu<HUDController>(ui)), store);
-			offer = Stage.Set(Menu<RecommendationController>(ui, "itemPool", types, "mcInventory", inventory), store);
-			Stage.Set(Stage.Add<RecommendationStartUp>(null, ui), "start", start, "mcRecommendation", offer, "mcInventory", inventory);
+			inventory = Scenes.Set(Menu<InventoryController>(ui, "items", types, "positions", new Vector3[2], "mcHUD", Menu<HUDController>(ui)), store);
+			offer = Scenes.Set(Menu<RecommendationController>(ui, "itemPool", types, "mcInventory", inventory), store);
+			Scenes.Set(Stage.Add<RecommendationStartUp>(null, ui), "start", start, "mcRecommendation", offer, "mcInventory", inventory);
 			Item kit = null;
 			Host.BuildPrefab(() => { kit = Stage.Add<MedKit>(); kit.gameObject.AddComponent<MeshRenderer>(); return kit.gameObject; });
-			Stage.Set(Stage.Add<LocationItemController>(), "itemsTemplate", new[] { kit }, "count", new[] { 1 }, "deltaTime", 5f,
-				"spawners", new[] { Stage.Set(Stage.Add<SpawnerController>(null, p), "radius", 5f) });
+			Scenes.Set(Stage.Add<LocationItemController>(), "itemsTemplate", new[] { kit }, "count", new[] { 1 }, "deltaTime", 5f,
+				"spawners", new[] { Scenes.Set(Stage.Add<SpawnerController>(null, p), "radius", 5f) });
 		});
 		Player diver = Player.current;
 
@@ -271,7 +271,7 @@ public class GameTests
 		GameMenuController menu = null;
 		PauseElement pause = null;
 		Lagoon(() => {
-			Stage.Set(Constants.current, "defaultBundleIDValue", RuntimeAppInfo.Type.Developer_Android.ToString());
+			Scenes.Set(Constants.current, "defaultBundleIDValue", RuntimeAppInfo.Type.Developer_Android.ToString());
 			UIManager ui = Stage.Ui();
 			menu = Menu<GameMenuController>(ui, "mcGallery", Gallery(ui), "mcLoading", Menu<LoadingController>(ui, "loadingInfo", new[] { "hint_1" }));
 			menu.mcSettings = Menu<SettingsController>(ui, "mcMainMenu", menu);
@@ -386,11 +386,11 @@ public class GameTests
 			PostDecorator poster = Stage.Add<PostDecorator>(null, posting);
 			poster.decorator = posting.preDecorator;
 			posting.preDecorator = poster;
-			choosing = Menu<ChoosingController>(ui, "liNextLocation", Stage.Set(Stage.Add<LocationInfo>(), "location", Level.Type.ShallowWater),
+			choosing = Menu<ChoosingController>(ui, "liNextLocation", Scenes.Set(Stage.Add<LocationInfo>(), "location", Level.Type.ShallowWater),
 				"mcLoading", Menu<LoadingController>(ui, "loadingInfo", new[] { "hint_1" }));
 			post = Menu<PostController>(ui, "facebookText", "post_facebook", "gameCenterTect", "post_score", "postingDecorator", poster, "mcPosting", posting, "mcChoosing", choosing);
 			stats = Menu<PlayerStatsController>(ui, "mcPost", post);
-			gallery = Stage.Set(Gallery(ui), "showFaceBook", false, "mcPost", stats, "mcPosting", posting, "postingDecorator", poster);
+			gallery = Scenes.Set(Gallery(ui), "showFaceBook", false, "mcPost", stats, "mcPosting", posting, "postingDecorator", poster);
 			FishInfoController info = Menu<FishInfoController>(ui, "shootCount", "fish_shots");
 			info.uidFish = FishIcons(info.uilCurrent);
 			look = Element<FishInfoElement>(ui, "mcFishInfo", info, "mainCamera", ((Player)Object.FindObjectOfType(typeof(Player))).GetComponentsInChildren<Camera>()[0]);
@@ -443,8 +443,8 @@ public class GameTests
 		Task saved = null, copy = null;
 		Lagoon(() => {
 			PlayerController pc = (PlayerController)Object.FindObjectOfType(typeof(PlayerController));
-			saved = Stage.Set(Stage.Add<Task>("Saved"), "pc", pc);
-			copy = Stage.Set(Stage.Add<Task>("Copy"), "pc", pc);
+			saved = Scenes.Set(Stage.Add<Task>("Saved"), "pc", pc);
+			copy = Scenes.Set(Stage.Add<Task>("Copy"), "pc", pc);
 		});
 		saved.unpacking("5;20;0:2:1;8:1:0");
 		Assert.Equal(new[] { Fish.Type.Grouper, Fish.Type.HogFish }, saved.purpose.Keys);
@@ -487,8 +487,8 @@ public class GameTests
 		Item fins = null, tanks = null;
 		Action diver = () => Lagoon(() => {
 			p = (Player)Object.FindObjectOfType(typeof(Player));
-			fins = Stage.Set(Stage.Add<Fins>(null, p), "player", p, "type", Item.ItemType.Fins);
-			tanks = Stage.Set(Stage.Add<AirTanks>(null, p), "player", p, "type", Item.ItemType.AirTanks);
+			fins = Scenes.Set(Stage.Add<Fins>(null, p), "player", p, "type", Item.ItemType.Fins);
+			tanks = Scenes.Set(Stage.Add<AirTanks>(null, p), "player", p, "type", Item.ItemType.AirTanks);
 			p.itemStore.buyanleItems = new[] { fins, tanks };
 		});
 		diver();

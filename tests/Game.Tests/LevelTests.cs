@@ -22,7 +22,7 @@ public class LevelTests
 			hc.postDecorator = layer.gameObject.AddComponent<DelayDelegateDecorator>();
 			hud(player, layer);
 			hc.hudElementController = layer.GetComponentsInChildren<HUDElementController>();
-			Stage.Set(Stage.Add<StartMenuController>(), "mcCase", new[] { new StartMenuController.Pair { param = Level.current.param, mc = hc } }).mcs = new MenuController[] { hc };
+			Scenes.Set(Stage.Add<StartMenuController>(), "mcCase", new[] { new StartMenuController.Pair { param = Level.current.param, mc = hc } }).mcs = new MenuController[] { hc };
 		});
 		return player;
 	}
@@ -229,7 +229,7 @@ public class LevelTests
 		BloodEffectElement blood = null;
 		Player diver = Lagoon((player, hud) => {
 			// two sharks stronger than the Lagoon's and no prey: the diver is all they see
-			Stage.Set(Stage.Set(Object.FindObjectOfType(typeof(LocationConfig)), "preysCount", 0), "predatorsCount", 2);
+			Scenes.Set(Scenes.Set(Object.FindObjectOfType(typeof(LocationConfig)), "preysCount", 0), "predatorsCount", 2);
 			Predator shark = ((SpawnerController)Object.FindObjectOfType(typeof(SpawnerController))).templates[(int)Fish.Type.WhiteShark].GetComponent<Predator>();
 			shark.damage = 100;
 			OnBiteSound sound = shark.gameObject.AddComponent<OnBiteSound>();
@@ -309,13 +309,13 @@ public class LevelTests
 		T o = Stage.Add<T>(tag + x + "," + z);
 		o.tag = tag;
 		o.transform.position = new Vector3(x, 0, z);
-		Stage.Set(o, "radius", radius);
+		Scenes.Set(o, "radius", radius);
 		return o;
 	}
 
 	static Gate Join(float x, float z, params Zone[] zones)
 	{
-		return Stage.Set(Place<Gate>(Tags.Gate, x, z, 0), "zones", zones);
+		return Scenes.Set(Place<Gate>(Tags.Gate, x, z, 0), "zones", zones);
 	}
 
 	[Fact]
@@ -376,7 +376,7 @@ public class LevelTests
 	public void SharkGivesUpAChaseWhenItsDashIsSpentOrInASafePlaceWhereTheDiverIsNoPrey()
 	{
 		Stage.Reset();
-		Player diver = Lagoon((player, hud) => Stage.Set(Object.FindObjectOfType(typeof(LocationConfig)), "preysCount", 0));
+		Player diver = Lagoon((player, hud) => Scenes.Set(Object.FindObjectOfType(typeof(LocationConfig)), "preysCount", 0));
 		SafePlace safe = (SafePlace)Object.FindObjectOfType(typeof(SafePlace));
 		Predator shark = Population.current.predatorFishes[0];
 		List<IDamageable> lost = new List<IDamageable>();

@@ -40,14 +40,14 @@ public class MenuTests
 	// the menu's views named as its fields, each in its own spot on the menu's layer
 	static void Views<T>(MenuController mc, params string[] fields) where T : UIView
 	{
-		foreach(string f in fields) Stage.Set(mc, f, Stage.Button<T>(mc.uilCurrent, f));
+		foreach(string f in fields) Scenes.Set(mc, f, Stage.Button<T>(mc.uilCurrent, f));
 	}
 
 	static void Buttons(MenuController mc, params string[] fields) { Views<UIButton>(mc, fields); }
 
 	static void Texts(MenuController mc, params string[] fields)
 	{
-		foreach(string f in fields) Stage.Set(mc, f, Stage.Text(mc.uilCurrent, f));
+		foreach(string f in fields) Scenes.Set(mc, f, Stage.Text(mc.uilCurrent, f));
 	}
 
 	static UIIndicator Indicator(Component parent)
@@ -105,7 +105,7 @@ public class MenuTests
 	{
 		Stage.Reset();
 		Gree.Dashboard.launched.Clear();
-		Stage.Set(Scenes.Constants(), "defaultBundleIDValue", "Developer_Android");
+		Scenes.Set(Scenes.Constants(), "defaultBundleIDValue", "Developer_Android");
 		Game.current.difficulty = Game.Difficulty.Hard;
 		MainMenuController main = null;
 		LocationChooseController choose = null;
@@ -391,7 +391,7 @@ public class MenuTests
 	public void FirstMenuFollowsTheLaunchParamAndDecoratorsHandControlOn()
 	{
 		Stage.Reset();
-		Stage.Set(Scenes.Constants(), "defaultBundleIDValue", "Android_Pro");
+		Scenes.Set(Scenes.Constants(), "defaultBundleIDValue", "Android_Pro");
 		Host.acceleration = new Vector3(-0.5f, 0, -0.5f);
 		Material original = new Material();
 		MainMenuController main = null;
@@ -514,7 +514,7 @@ public class MenuTests
 		Host.screenHeight = 768;
 		Material water = new Material();
 		Texture retina = new Texture();
-		Stage.Set(Scenes.Constants(), "materialsQualityDataValues", new[] { new Constants.MaterialQualityData { key = water, data = new[] {
+		Scenes.Set(Scenes.Constants(), "materialsQualityDataValues", new[] { new Constants.MaterialQualityData { key = water, data = new[] {
 			new Constants.MaterialQualityData.QualityPairTexture { key = ScreenInfo.Quality.HD, data = new Texture() },
 			new Constants.MaterialQualityData.QualityPairTexture { key = ScreenInfo.Quality.Retirna, data = retina } } } });
 		RuntimeAppInfo app = RuntimeAppInfo.current;
@@ -530,7 +530,7 @@ public class MenuTests
 		// in the editor the default bundle id decides, and the platform follows the app type
 		Stage.Reset();
 		Host.platform = RuntimePlatform.WindowsEditor;
-		Stage.Set(Scenes.Constants(), "defaultBundleIDValue", "Developer_iPad");
+		Scenes.Set(Scenes.Constants(), "defaultBundleIDValue", "Developer_iPad");
 		app = RuntimeAppInfo.current;
 		Assert.True(app.isFree && app.isDeveloper);
 		Assert.Equal(RuntimePlatform.IPhonePlayer, app.platform);

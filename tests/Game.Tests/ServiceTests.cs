@@ -10,8 +10,8 @@ public class ServiceTests
 	{
 		Scenes.Lagoon();
 		Player p = (Player)Object.FindObjectOfType(typeof(Player));
-		Fins fins = Stage.Set(Stage.Set(Stage.Add<Fins>(null, p), "player", p), "type", Item.ItemType.Fins);
-		AirTanks tanks = Stage.Set(Stage.Set(Stage.Add<AirTanks>(null, p), "player", p), "type", Item.ItemType.AirTanks);
+		Fins fins = Scenes.Set(Scenes.Set(Stage.Add<Fins>(null, p), "player", p), "type", Item.ItemType.Fins);
+		AirTanks tanks = Scenes.Set(Scenes.Set(Stage.Add<AirTanks>(null, p), "player", p), "type", Item.ItemType.AirTanks);
 		p.itemStore.buyanleItems = new Item[] { fins, tanks };
 	}
 
@@ -19,7 +19,7 @@ public class ServiceTests
 	static Constants SceneConstants(bool ios)
 	{
 		Constants c = Scenes.Constants();
-		return ios ? Stage.Set(c, "defaultBundleIDValue", RuntimeAppInfo.Type.IPhone_Lite.ToString()) : c;
+		return ios ? Scenes.Set(c, "defaultBundleIDValue", RuntimeAppInfo.Type.IPhone_Lite.ToString()) : c;
 	}
 
 	// the purchase dialog's status line, as the menus that sell hold it
@@ -38,7 +38,7 @@ public class ServiceTests
 	{
 		MainMenuController menu = Stage.Add<MainMenuController>(null, ui);
 		foreach(string b in new[] { "uibPlay", "uibGameCenter", "uibMoreGames", "uibTutorial", "uibSettings", "uibResume", "uibExchange", "uibAchievements" })
-			Stage.Set(menu, b, Stage.Button(ui, b));
+			Scenes.Set(menu, b, Stage.Button(ui, b));
 		LoadingController loading = Stage.Add<LoadingController>(null, ui);
 		loading.uitvText = Stage.Text(ui);
 		loading.uitvLoading = Stage.Text(ui);
@@ -119,7 +119,7 @@ public class ServiceTests
 			Host.RegisterScene((int)Level.Type.MainMenu, () => {
 				SceneConstants(ios);
 				MainMenuController menu = MainMenu(Stage.Ui());
-				Stage.Set(Constants.current, "ofAchivementsValue", new[] { new Constants.StringPairString { key = "first_catch", data = "gree-7" } });
+				Scenes.Set(Constants.current, "ofAchivementsValue", new[] { new Constants.StringPairString { key = "first_catch", data = "gree-7" } });
 				menu.preDecorator = Stage.Add<SynchronizeDecorator>();
 				menu.preDecorator.decorator = Stage.Add<AchivementDecorator>();
 			});
@@ -183,7 +183,7 @@ public class ServiceTests
 		ExchangeController exchange = null;
 		OnlyCashItemInfo pack = null;
 		Stage.Build(() => {
-			Stage.Set(Scenes.Constants(), "itemSuffixValues", new[] { new Constants.RuntimeAppInfoPairString { key = RuntimeAppInfo.Type.Android, data = ".free" } });
+			Scenes.Set(Scenes.Constants(), "itemSuffixValues", new[] { new Constants.RuntimeAppInfoPairString { key = RuntimeAppInfo.Type.Android, data = ".free" } });
 			UIManager ui = Stage.Ui();
 			menu = MainMenu(ui);
 			menu.mcExchange = exchange = Stage.Add<ExchangeController>(null, ui);
@@ -269,7 +269,7 @@ public class ServiceTests
 		Stage.Build(() => {
 			Scenes.Constants();
 			store = Stage.Add<ItemStore>();
-			restore = Stage.Set(Stage.Set(Stage.Add<RestoreDecorator>(), "itemStore", store),
+			restore = Scenes.Set(Scenes.Set(Stage.Add<RestoreDecorator>(), "itemStore", store),
 				"items", new[] { new RestoreDecorator.ItemInfo { itemType = Item.ItemType.Fins, itemName = "fins" } });
 		});
 		restore.Run(null);
@@ -292,7 +292,7 @@ public class ServiceTests
 			Stage.Build(() => {
 				SceneConstants(ios);
 				menu = MainMenu(Stage.Ui());
-				menu.preDecorator = Stage.Set(Stage.Set(Stage.Add<ADDecorator>(), "showAD", true), "position", new Vector2(0, 1));
+				menu.preDecorator = Scenes.Set(Scenes.Set(Stage.Add<ADDecorator>(), "showAD", true), "position", new Vector2(0, 1));
 				menu.mcLoading.preDecorator = Stage.Add<ADDecorator>();
 			});
 			ADManager.AD ad = ADManager.Create();
@@ -348,7 +348,7 @@ public class ServiceTests
 			u.cam = view.transform;
 			u.sun = Stage.Add<Transform>("Sun");
 			u.sun.position = new Vector3(30, 100, 20);
-			Stage.Set(Stage.Set(Stage.Add<FreeCamera>(), "cameras", new[] { view }), "etalonProportion", new Vector2(3, 2));
+			Scenes.Set(Scenes.Set(Stage.Add<FreeCamera>(), "cameras", new[] { view }), "etalonProportion", new Vector2(3, 2));
 			Stage.Add<ShowVidioOnLoad>().time = 2;
 			circle = Stage.Add<CircleFormat>();
 			circle.text = "ab";

@@ -41,14 +41,6 @@ static class Stage
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	// sets scene fields given as name, value, name, value...
-	public static T Set<T>(T target, params object[] fields)
-	{
-		for(int i = 0; i < fields.Length; i += 2)
-			Host.SetField(target, (string)fields[i], fields[i + 1]);
-		return target;
-	}
-
 	// the main camera and the menus' UIManager under it, as a menu scene holds them
 	public static UIManager Ui()
 	{
