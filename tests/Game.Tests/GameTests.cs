@@ -378,6 +378,7 @@ public class GameTests
 		FishInfoElement look = null;
 		GalleryController gallery = null;
 		PlayerStatsController stats = null;
+		PlayerFishStatistics fishStats = null;
 		PostController post = null;
 		ChoosingController choosing = null;
 		Lagoon(() => {
@@ -389,7 +390,8 @@ public class GameTests
 			choosing = Menu<ChoosingController>(ui, "liNextLocation", Scenes.Set(Stage.Add<LocationInfo>(), "location", Level.Type.ShallowWater),
 				"mcLoading", Menu<LoadingController>(ui, "loadingInfo", new[] { "hint_1" }));
 			post = Menu<PostController>(ui, "facebookText", "post_facebook", "gameCenterTect", "post_score", "postingDecorator", poster, "mcPosting", posting, "mcChoosing", choosing);
-			stats = Menu<PlayerStatsController>(ui, "mcPost", post);
+			fishStats = Menu<PlayerFishStatistics>(ui, "facebookStringID", "post_facebook", "postingDecorator", poster, "mcPosting", posting, "mcAreYouReady", post);
+			stats = Menu<PlayerStatsController>(ui, "mcPost", fishStats);
 			gallery = Scenes.Set(Gallery(ui), "showFaceBook", false, "mcPost", stats, "mcPosting", posting, "postingDecorator", poster);
 			FishInfoController info = Menu<FishInfoController>(ui, "shootCount", "fish_shots");
 			info.uidFish = FishIcons(info.uilCurrent);
@@ -418,12 +420,17 @@ public class GameTests
 		TapAndWait(gallery.uibContinue);
 		Host.Run(1);
 
-		// the stats counted, on to the posting: a Facebook post pays 1.2 times the weight; the local leaderboard keeps the result
+		// the stats and the catch count up to their own numbers; continuing pays the weight, on to the posting:
+		// a Facebook post pays 1.2 times the weight; the local leaderboard keeps the result
+		Assert.Equal(new[] { "0%", "2", "1" }, new[] { stats.playerAccuracy.text, stats.shotsMade.text, stats.hitsTaken.text });
 		TapAndWait(stats.continueButton);
+		Host.Run(1);
+		Assert.Equal(new[] { "2", "F$ " + Mathf.CeilToInt(weight) }, new[] { fishStats.playerFishCaught.text, fishStats.playerReward.text });
+		TapAndWait(fishStats.continueButton);
 		Assert.Equal("Post on Facebook and get F$ " + Mathf.FloorToInt(weight * 1.2f), post.uitvFacebookResult.text);
 		Assert.Equal(weight, CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon).weight);
 		TapAndWait(post.uibFacebook);
-		Assert.Equal(Mathf.FloorToInt(weight * 1.2f), Burse.current.ShowMoney());
+		Assert.Equal(Mathf.FloorToInt(weight) + Mathf.FloorToInt(weight * 1.2f), Burse.current.ShowMoney());
 		Assert.Equal("posting_success", post.mcPosting.uitvText.text);
 		TapAndWait(post.mcPosting.uibOk);
 		TapAndWait(choosing.uibRetry);

@@ -428,11 +428,15 @@ public class LevelTests
 		wait.nextBehaviors = wait.deactiveBihaviors = new FishBehavior[0];
 		LightningBehaviorAction lightning = eel.gameObject.AddComponent<LightningBehaviorAction>();
 		lightning.radius = 20;
+		lightning.nominalDemage = 3;
 		lightning.lightning = Host.BuildPrefab(() => new GameObject("Lightning"));
 		wait.postAction = lightning;
 		wait.Active(eel);
+		float health = prey[0].healthValue;
 		Host.Step();
 		Assert.Contains(prey[0], struck);
+		// the nominal damage, falling off with the squared distance over the radius
+		Assert.Equal(health - 3 * Mathf.Pow(Mathf.PI, -25f / 20), prey[0].healthValue, 3);
 		Assert.Contains(diver, struck);
 		Assert.DoesNotContain(prey[1], struck);
 		Assert.DoesNotContain(eel, struck);

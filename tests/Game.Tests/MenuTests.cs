@@ -467,6 +467,20 @@ public class MenuTests
 		Assert.Equal(Level.Param.Level, Level.current.param);
 		Assert.Equal(30000, Burse.current.ShowMoney());
 		NoErrors();
+
+		// in a level, the pause menu's decorators save the game: the diver is kept where he is
+		GameMenuController pause = null;
+		Host.RegisterScene(Scenes.LagoonScene, () => {
+			Scenes.Lagoon();
+			pause = Menu<GameMenuController>(Stage.Ui());
+			Buttons(pause, "uibBack", "uibMainMenu", "uibGallety", "uibSettings");
+			pause.preDecorator.decorator = D<SaveDataDecorator>(pause);
+		});
+		Host.LoadScene(Scenes.LagoonScene);
+		Host.Step();
+		Player.current.transform.position = new Vector3(3, -30, 5);
+		pause.GetDelegateControl(null);
+		Assert.StartsWith("3&-30&5&", PlayerPrefs.GetString("Player"));
 	}
 
 	[Fact]

@@ -111,6 +111,10 @@ public class PlayerFishStatistics : MenuController {
         lerpObject.gameObject.AddComponent<Bloater>();
       }
     }
+    else
+    {
+      lerpValue = Mathf.CeilToInt(Utils.Lerp (lerpValue, lerpTarget, lerpSpeed * 100));
+    }
     
     switch (state)
     {
@@ -136,8 +140,6 @@ public class PlayerFishStatistics : MenuController {
     {
       counterAudio.time = 0.192f;
     }
-    
-    lerpValue = Mathf.CeilToInt(Utils.Lerp (lerpValue, lerpTarget, lerpSpeed * 100));
   }
 
   protected override void RegisterButtons ()

@@ -57,6 +57,10 @@ public class PlayerStatsController : MenuController {
       
       state++;
     }
+    else
+    {
+      lerpValue = Mathf.CeilToInt(Utils.Lerp (lerpValue, lerpTarget, lerpSpeed * 100));
+    }
     
     switch (state)
     {
@@ -86,8 +90,6 @@ public class PlayerStatsController : MenuController {
     {
       counterAudio.time = 0.192f;
     }
-    
-    lerpValue = Mathf.CeilToInt(Utils.Lerp (lerpValue, lerpTarget, lerpSpeed * 100));
   }
   
   protected override void RegisterButtons ()

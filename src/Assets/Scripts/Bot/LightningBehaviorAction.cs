@@ -24,7 +24,7 @@ public class LightningBehaviorAction : TransitionBehaviorAction
 				}
 				var vector = (fish.go.transform.position - electricEel.transform.position).sqrMagnitude;
 				if (vector < sqrRadius) {
-					fish.Hit (electricEel, Mathf.Pow (Mathf.PI, -vector / radius));
+					fish.Hit (electricEel, nominalDemage * Mathf.Pow (Mathf.PI, -vector / radius));
 				}
 			}
 		}
