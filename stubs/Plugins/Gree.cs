@@ -8,8 +8,6 @@ namespace Gree
 {
 	public interface IAchievement
 	{
-		string id { get; }
-		double percentCompleted { get; set; }
 	}
 
 	public class User

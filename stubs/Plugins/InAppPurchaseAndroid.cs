@@ -7,15 +7,8 @@ public class InAppPurchaseAndroid : MonoBehaviour
 {
 	public enum ResponseCode
 	{
-		OK,
-		USER_CANCELED,
-		SERVICE_UNAVAILABLE,
-		BILLING_UNAVAILABLE,
-		ITEM_UNAVAILABLE,
-		DEVELOPER_ERROR,
-		ERROR,
-		ITEM_ALREADY_OWNED,
-		ITEM_NOT_OWNED
+		ITEM_UNAVAILABLE = 4,
+		ITEM_NOT_OWNED = 8
 	}
 
 	private static readonly List<string> paid = new List<string>();

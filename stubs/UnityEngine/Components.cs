@@ -7,11 +7,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5, fieldOfView = 60, near = 0.3f, far = 1000, depth;
+		public float orthographicSize = 5, fieldOfView = 60, near = 0.3f, far = 1000;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public int cullingMask = -1;
-		public Color backgroundColor;
 
 		// the first enabled camera tagged "MainCamera"
 		public static Camera main { get { return World.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); } }
@@ -79,26 +78,11 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		Material shared;
-		bool own;
 		Box box;
 
-		public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
-
-		// the renderer's own copy of its material, made on first use
-		public Material material
-		{
-			get
-			{
-				if (!own) { shared = shared != null ? new Material(shared) : new Material(); own = true; }
-				return shared;
-			}
-			set { shared = value; own = true; }
-		}
+		public Material sharedMaterial { get; set; }
 
 		public Bounds bounds { get { return box.Get(transform); } set { box.Set(transform, value); } }
-
-		internal override void Cloned() { own = false; }
 
 		public bool isVisible
 		{
@@ -111,7 +95,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		Box box;
 		public Bounds bounds { get { return box.Get(transform); } set { box.Set(transform, value); } }
 	}
@@ -123,10 +107,6 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
 	public class AnimationState
@@ -142,8 +122,6 @@ namespace UnityEngine
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
-		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
-		public bool IsPlaying(string name) { return this[name] != null && this[name].enabled; }
 
 		// what a clip in the scene file gives
 		public void AddClip(string name, float length) { states[name] = new AnimationState { name = name, length = length }; }
@@ -156,8 +134,6 @@ namespace UnityEngine
 			s.time = 0;
 			return true;
 		}
-
-		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 
 		internal void Advance(float dt)
 		{
@@ -185,7 +161,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
-		public bool loop, mute;
+		public bool loop;
 		bool playing;
 
 		public bool isPlaying { get { return playing; } }
@@ -214,17 +190,10 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public float characterSize = 1;
-		public Color color = Color.white;
 	}
 
 	public class Texture : Object
 	{
-		public int width, height;
-	}
-
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class TextAsset : Object

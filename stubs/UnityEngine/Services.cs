@@ -42,7 +42,6 @@ namespace UnityEngine
 			else Host.LoadScene(index);
 		}
 
-		public static void LoadLevel(int index) { LoadLevelAsync(index); }
 		public static void CancelQuit() { }
 		public static void OpenURL(string url) { Host.openedURLs.Add(url); }
 
@@ -80,8 +79,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return Host.mousePosition; } }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static int touchCount { get { return current.Length; } }
-		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 acceleration { get { return Host.acceleration; } }
 		public static DeviceOrientation deviceOrientation { get { return Host.deviceOrientation; } }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
@@ -136,7 +133,6 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 	}
 
@@ -151,14 +147,13 @@ namespace UnityEngine
 		}
 
 		public static void Box(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
 		public static void Label(Rect position, string text) { }
 	}
 
 	// editor drawing: nothing to do outside the editor
 	public static class Gizmos
 	{
-		public static Color color { get; set; }
+		public static Color color { set { } }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawRay(Vector3 from, Vector3 direction) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
@@ -201,12 +196,10 @@ namespace UnityEngine
 		public float distance;
 		public Vector3 point;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
 	public struct LayerMask
 	{
-		public int value;
 		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
 		public static int NameToLayer(string layerName)
@@ -214,9 +207,6 @@ namespace UnityEngine
 			int i = Array.IndexOf(builtIn, layerName);
 			return i >= 0 && layerName != "" ? i : Host.layers.TryGetValue(layerName, out int l) ? l : -1;
 		}
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public static class Physics
@@ -248,11 +238,9 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
 			public void Authenticate(Action<bool> callback)
 			{
 				Host.social.Add("Authenticate");
-				authenticated = true;
 				callback?.Invoke(true);
 			}
 		}
@@ -287,7 +275,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }
