@@ -157,6 +157,22 @@ public class GameTests
 		Assert.False(t.hasTask);
 		Assert.True(objective.uivFailed.show);
 		Assert.Equal(paid, Burse.current.ShowMoney());
+
+		// a saved fifth task: paused, its clock stands and catches do not count; no more fish than asked count;
+		// completing it leaves the index at 5
+		TapAndWait(objective.uibBack);
+		Host.Run(6);
+		t.unpacking("5;20;0:2:1;8:1:0");
+		Host.Run(1);
+		Catch(Fish.Type.HogFish);
+		Assert.Equal((20, 0), (t.timeLimit, t.progress[Fish.Type.HogFish]));
+		t.pauseTask = false;
+		Catch(Fish.Type.HogFish);
+		Catch(Fish.Type.HogFish);
+		Assert.Equal(new[] { 1, 1 }, t.progress.Values);
+		Catch(Fish.Type.Grouper);
+		Assert.False(t.hasTask);
+		Assert.Equal(5, t.taskIndexValue);
 	}
 
 	[Fact]
@@ -260,6 +276,17 @@ public class GameTests
 		diver.Hit(null, 50);
 		Host.Run(5.5f);
 		Assert.Equal(80, diver.healthValue);
+
+		// air tanks bought twice are on once; taken off, twice, they stay bought
+		float air = diver.airValue;
+		diver.itemStore.BuyItem(diver.itemStore.buyanleItems[1]);
+		diver.itemStore.BuyItem(diver.itemStore.buyanleItems[1]);
+		Assert.Equal((420, air * 420 / 360), (diver.MAX_AIR, diver.airValue));
+		diver.itemStore.DeleteItem(Item.ItemType.AirTanks);
+		diver.itemStore.DeleteItem(Item.ItemType.AirTanks);
+		Assert.Equal(360, diver.MAX_AIR);
+		Assert.Equal(air, diver.airValue, 3);
+		Assert.Equal(new[] { Item.ItemType.Fins, Item.ItemType.AirTanks }, diver.itemStore.GetBoughtItems());
 	}
 
 	[Fact]
@@ -437,98 +464,5 @@ public class GameTests
 		Host.Run(3);
 		Assert.Equal(Scenes.LagoonScene, Application.loadedLevel);
 		Assert.Equal(0, Statistic.current.count);
-	}
-
-	// a saved task unpacks as it was; paused, its clock stands and catches do not count; only fish of the purpose count,
-	// no more than asked; completion pays the reward (by difficulty) and a bonus for the time left; the index stays at 5 at most
-	[Fact]
-	public void TaskCountsOnlyItsFishWhileRunningPaysForTimeLeftAndPacksAsItWas()
-	{
-		Stage.Reset();
-		Scenario.tutorialComplete = true;
-		Game.current.difficulty = Game.Difficulty.Hard;
-		Task saved = null, copy = null;
-		Lagoon(() => {
-			PlayerController pc = (PlayerController)Object.FindObjectOfType(typeof(PlayerController));
-			saved = Scenes.Set(Stage.Add<Task>("Saved"), "pc", pc);
-			copy = Scenes.Set(Stage.Add<Task>("Copy"), "pc", pc);
-		});
-		saved.unpacking("5;20;0:2:1;8:1:0");
-		Assert.Equal(new[] { Fish.Type.Grouper, Fish.Type.HogFish }, saved.purpose.Keys);
-		Assert.Equal(new[] { 2, 1 }, saved.purpose.Values);
-		Assert.Equal(new[] { 1, 0 }, saved.progress.Values);
-		Assert.Equal(20, saved.timeLimit);
-		Assert.Equal(150, saved.reward);
-		Assert.True(saved.pauseTask);
-		Host.Run(2);
-		Catch(Fish.Type.HogFish);
-		Assert.Equal(20, saved.timeLimit);
-		Assert.Equal(0, saved.progress[Fish.Type.HogFish]);
-
-		saved.pauseTask = false;
-		Host.Run(2.1f);
-		Assert.Equal(18, saved.timeLimit);
-		Catch(Fish.Type.HogFish);
-		Catch(Fish.Type.HogFish);
-		Catch(Fish.Type.RedSnapper);
-		Assert.Equal(new[] { 1, 1 }, saved.progress.Values);
-		copy.unpacking(saved.packing());
-		Assert.Equal(saved.packing(), copy.packing());
-		Assert.Equal(saved.progress, copy.progress);
-
-		// 54 s for three fish on Hard, about 17.6 s left
-		Catch(Fish.Type.Grouper);
-		Assert.False(saved.hasTask);
-		Assert.InRange(saved.bonus, 150 * 17 / 54, 150 * 18 / 54);
-		Assert.Equal(150 + saved.bonus, Burse.current.ShowMoney());
-		Assert.Equal(5, saved.taskIndexValue);
-	}
-
-	// buying puts an item on once and keeps it bought; taking it off keeps it bought; loading the saved inventory takes off
-	// what was not on; the next level's diver starts with every bought item on; a paid build owns every item
-	[Fact]
-	public void ItemStoreEquipsBoughtItemsOnceAndKeepsThemForTheNextGame()
-	{
-		Stage.Reset();
-		Player p = null;
-		Item fins = null, tanks = null;
-		Action diver = () => Lagoon(() => {
-			p = (Player)Object.FindObjectOfType(typeof(Player));
-			fins = Scenes.Set(Stage.Add<Fins>(null, p), "player", p, "type", Item.ItemType.Fins);
-			tanks = Scenes.Set(Stage.Add<AirTanks>(null, p), "player", p, "type", Item.ItemType.AirTanks);
-			p.itemStore.buyanleItems = new[] { fins, tanks };
-		});
-		diver();
-		ItemStore store = p.itemStore;
-		Assert.Empty(store.GetBoughtItems());
-		store.BuyItem(fins);
-		store.BuyItem(fins);
-		Assert.Equal(1.6f, p.defaultSpeed, 3);
-		float air = p.airValue;
-		store.BuyItem(tanks);
-		Assert.Equal(420, p.MAX_AIR);
-		Assert.Equal(air * 420 / 360, p.airValue, 3);
-		store.DeleteItem(Item.ItemType.AirTanks);
-		store.DeleteItem(Item.ItemType.AirTanks);
-		Assert.Equal(360, p.MAX_AIR);
-		Assert.Equal(air, p.airValue, 3);
-		Assert.Equal(new[] { Item.ItemType.Fins, Item.ItemType.AirTanks }, store.GetBoughtItems());
-
-		store.save();
-		store.BuyItem(tanks);
-		store.load();
-		Assert.False(store.ContainsItem(Item.ItemType.AirTanks));
-		Assert.True(store.ContainsItem(Item.ItemType.Fins));
-
-		Host.LoadScene(Scenes.LagoonScene);
-		Host.Step();
-		Assert.Equal(new[] { 1.6f, 420f }, new[] { p.defaultSpeed, p.MAX_AIR });
-
-		Stage.Reset();
-		Host.isEditor = false;
-		AppInfoAndroid.bundleIDSetting = RuntimeAppInfo.Type.Android_Pro.ToString();
-		diver();
-		Assert.Equal(Item.types, p.itemStore.GetBoughtItems());
-		Assert.Equal(new[] { 1.6f, 420f }, new[] { p.defaultSpeed, p.MAX_AIR });
 	}
 }

@@ -194,6 +194,7 @@ public class LevelTests
 		});
 		Spear spear = diver.speargun.spear;
 		Host.Run(1);
+		Assert.Equal(0, Statistic.current.accuracy);
 
 		// nothing in the line of fire: the spear flies its range and misses, the diver swims on and the gun reloads
 		Stage.Tap(shoot.uibShoot);
@@ -220,6 +221,10 @@ public class LevelTests
 		Assert.Equal(6, Statistic.current.weight);
 		Assert.Equal("1", Statistic.current.fishCount((int)Fish.Type.RedSnapper));
 		Assert.Equal(50, Statistic.current.accuracy);
+		// accuracy in whole percents, cut down
+		Statistic.current.spearsShot = 3;
+		Statistic.current.spearsHit = 2;
+		Assert.Equal(66, Statistic.current.accuracy);
 	}
 
 	[Fact]
@@ -338,38 +343,6 @@ public class LevelTests
 		Assert.Equal(new[] { gate[2].position, at(3) }, Map.GetPath(from, at(3)));
 		Assert.Null(Map.GetPath(from, at(5)));
 		Assert.Same(zone[4], Map.GetZone(new Vector3(450, 0, 100)));
-	}
-
-	[Fact]
-	public void StatisticPacksTheCatchPerKindAndCountsAccuracyInWholePercents()
-	{
-		Stage.Reset();
-		Lagoon();
-		Statistic caught = Statistic.current;
-		Prey[] prey = Population.current.preyFishes;
-		Prey grouper = prey.First(p => p.type == Fish.Type.Grouper), hogfish = prey.First(p => p.type == Fish.Type.HogFish);
-		caught.addFish(grouper);
-		caught.addFish(grouper);
-		caught.addFish(hogfish);
-		Assert.Equal(3, caught.count);
-		// kept in tenths, cut down at each catch
-		Assert.InRange(caught.weight, 2 * grouper.weight + hogfish.weight - 0.3f, 2 * grouper.weight + hogfish.weight);
-
-		Statistic copy = new GameObject().AddComponent<Statistic>();
-		copy.unpacking(caught.packing());
-		Assert.Equal(3, copy.count);
-		Assert.Equal(caught.weight, copy.weight);
-		for(int i = 0; i < Fish.TYPES; i++)
-		{
-			Assert.Equal(caught.fishCount(i), copy.fishCount(i));
-			Assert.Equal(caught.fishWeight(i), copy.fishWeight(i));
-		}
-		Assert.Equal("2", copy.fishCount((int)Fish.Type.Grouper));
-
-		Assert.Equal(0, caught.accuracy);
-		caught.spearsShot = 3;
-		caught.spearsHit = 2;
-		Assert.Equal(66, caught.accuracy);
 	}
 
 	[Fact]

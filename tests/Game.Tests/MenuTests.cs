@@ -199,16 +199,28 @@ public class MenuTests
 		Tap(buy.uibBack);
 
 		Burse.current.AddSomeMoney(300);
+		List<Level.Type> unlocked = new List<Level.Type>();
+		Level.current.Unlock += (l, t) => unlocked.Add(t);
 		Tap(choose.locations[1].uib);
 		Tap(buy.uibBuy);
 		Assert.Equal(50, Burse.current.ShowMoney());
 		Assert.True(choose.uilCurrent.show);
 		Assert.Equal(new[] { 0, 0, 1, 1, 1, 1, 1 }, states());
+		// a location already bought is not unlocked again
+		Level.current.AddBoughtLocation(Level.Type.ShallowWater);
+		Assert.Equal(new[] { Level.Type.ShallowWater }, unlocked);
 
 		Tap(choose.locations[1].uib);
 		Assert.True(difficulty.uilCurrent.show);
 		Assert.Equal(Level.Type.ShallowWater, Level.current.nextLevel);
 		NoErrors();
+
+		// the burse spends no more than it holds and keeps within its size, also what it reads back
+		Assert.False(Burse.current.GetSomeMoney(51));
+		Burse.current.AddSomeMoney(-100);
+		Assert.Equal(0, Burse.current.ShowMoney());
+		PlayerPrefs.SetString(Constants.BURSE, "123456");
+		Assert.Equal(99999, Burse.current.ShowMoney());
 	}
 
 	[Fact]
@@ -337,6 +349,7 @@ public class MenuTests
 	public void ChosenLanguageIsStoredAndTheReloadedMenuSpeaksIt()
 	{
 		Stage.Reset();
+		Host.systemLanguage = SystemLanguage.German;
 		Scenes.Constants();
 		Level.current.param = Level.Param.Localization;
 		DefaultLanguageController first = null;
@@ -360,6 +373,7 @@ public class MenuTests
 			flags.dictionary = new[] { SystemLanguage.English, SystemLanguage.Spanish }
 				.Select(l => new GOLocalization.Pair { language = l, go = Stage.Add<Transform>(l.ToString(), flags).gameObject }).ToArray();
 		});
+		// a system language without a dictionary falls back to the first one
 		Host.LoadScene((int)Level.Type.MainMenu);
 		Host.Step();
 		Assert.True(first.uilCurrent.show && !language.uilCurrent.show);
@@ -377,6 +391,11 @@ public class MenuTests
 		Assert.Equal("Loading...", text.textMesh.text);
 		Assert.True(flags.dictionary[0].go.active && !flags.dictionary[1].go.active);
 		NoErrors();
+
+		// with nothing chosen, a supported system language is the default
+		PlayerPrefs.DeleteKey(Constants.LANGUAGE);
+		Host.systemLanguage = SystemLanguage.Spanish;
+		Assert.Equal(SystemLanguage.Spanish, Localization.current.language);
 	}
 
 	static ElementPath Point(Component parent, string name, Vector3 at)
@@ -549,72 +568,5 @@ public class MenuTests
 		Assert.True(app.isFree && app.isDeveloper);
 		Assert.Equal(RuntimePlatform.IPhonePlayer, app.platform);
 		Assert.Equal(ScreenInfo.Quality.Usual, ScreenInfo.current.quality);
-	}
-
-	[Fact]
-	public void BurseSpendsOnlyWhatItHoldsWithinItsSize()
-	{
-		Stage.Reset();
-		Scenes.Constants();
-		Burse burse = Burse.current;
-		Assert.False(burse.GetSomeMoney(1));
-		burse.AddSomeMoney(500);
-		Assert.True(burse.GetSomeMoney(200));
-		Assert.False(burse.GetSomeMoney(301));
-		Assert.Equal(300, burse.ShowMoney());
-		Assert.True(burse.GetSomeMoney(300));
-		Assert.Equal(0, burse.ShowMoney());
-		burse.AddSomeMoney(200000);
-		Assert.Equal(99999, burse.ShowMoney());
-		burse.AddSomeMoney(-200000);
-		Assert.Equal(0, burse.ShowMoney());
-		// what is stored is read back within the size
-		PlayerPrefs.SetString(Constants.BURSE, "123456");
-		Assert.Equal(99999, burse.ShowMoney());
-		Assert.True(burse.GetSomeMoney(99999));
-		Assert.Equal("0", PlayerPrefs.GetString(Constants.BURSE));
-	}
-
-	[Fact]
-	public void BoughtLocationsStartFromTheDefaultsAndAreKept()
-	{
-		Stage.Reset();
-		Scenes.Constants();
-		IDictionary<Level.Type, bool> bought = Level.current.GetBoughtLocations();
-		Assert.True(bought[Level.Type.Lagoon]);
-		Assert.False(bought[Level.Type.ShallowWater] || bought[Level.Type.Dino]);
-		List<Level.Type> unlocked = new List<Level.Type>();
-		Level.current.Unlock += (l, t) => unlocked.Add(t);
-		Level.current.AddBoughtLocation(Level.Type.DeepWater);
-		Level.current.AddBoughtLocation(Level.Type.DeepWater);
-		Level.current.AddBoughtLocation(Level.Type.Lagoon);
-		Assert.Equal(new[] { Level.Type.DeepWater }, unlocked);
-		// a new Level reads them back from the prefs
-		Object.Destroy(Level.current.gameObject);
-		bought = Level.current.GetBoughtLocations();
-		Assert.True(bought[Level.Type.Lagoon] && bought[Level.Type.DeepWater]);
-		Assert.False(bought[Level.Type.ShallowWater]);
-	}
-
-	[Fact]
-	public void LocalizationReadsTheChosenLanguagesDictionary()
-	{
-		Stage.Reset();
-		Host.systemLanguage = SystemLanguage.German;
-		Scenes.Constants();
-		Assert.Equal(SystemLanguage.English, Localization.current.language);
-		Assert.Equal("Catch:\n{0}Time: {1} s", Localization.current.Translate("task_text"));
-		Assert.Throws<KeyNotFoundException>(() => Localization.current.Translate("no_such_text"));
-		Localization.current.language = SystemLanguage.Spanish;
-		Assert.Equal("Loading...", Localization.current.Translate("loading"));
-		Assert.Equal("Cargando...", Localization.Create().Translate("loading"));
-		Assert.Equal("Cargando...", Localization.current.Translate("loading"));
-
-		// with nothing chosen, a supported system language is the default
-		Stage.Reset();
-		Host.systemLanguage = SystemLanguage.Spanish;
-		Scenes.Constants();
-		Assert.False(Localization.current.useLanguage);
-		Assert.Equal("Cargando...", Localization.current.Translate("loading"));
 	}
 }

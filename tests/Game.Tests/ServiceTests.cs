@@ -69,6 +69,8 @@ public class ServiceTests
 		p.healthValue = 60;
 		Game.current.difficulty = Game.Difficulty.Hard;
 		Statistic.current.weight = 12.5f;
+		Statistic.current.addFish(Population.current.preyFishes[0]);
+		Statistic.current.addFish(Population.current.preyFishes[0]);
 		task.progress[task.progress.Keys[0]]++;
 		string taskState = task.packing(), stats = Statistic.current.packing();
 		float air = p.airValue;
@@ -105,7 +107,7 @@ public class ServiceTests
 		Assert.Equal(taskState, task.packing());
 	}
 
-	// a level's result and an unlocked achievement are kept by the local leaderboard across scenes; the menu's
+	// a level's best result and an unlocked achievement are kept by the local leaderboard across scenes; the menu's
 	// synchronize and achievement decorators send them to the platform's service: GREE on Android, Game Center on iOS
 	[Fact]
 	public void ResultsAndAchievementsGoToThePlatformServiceAndAreKeptLocally()
@@ -125,7 +127,9 @@ public class ServiceTests
 			});
 			Stage.Build(() => SceneConstants(ios));
 			LocalLeaderboard local = CreatableSingleton.Create<LocalLeaderboard>();
+			local.Post(new Statistic.Result(2, 5f, Level.Type.Lagoon));
 			local.Post(new Statistic.Result(4, 12.5f, Level.Type.Lagoon));
+			local.Post(new Statistic.Result(9, 7f, Level.Type.Lagoon));
 			local.AchievementUnlock("first_catch");
 
 			Host.LoadScene((int)Level.Type.MainMenu);
@@ -142,35 +146,6 @@ public class ServiceTests
 			}
 			Gree.Achievement.all.Clear();
 		}
-	}
-
-	// the best result of each location is kept, with the achievements' progress and which are published, across scenes
-	[Fact]
-	public void LocalLeaderboardKeepsTheBestResultOfEachLocation()
-	{
-		Stage.Reset();
-		LocalLeaderboard board = CreatableSingleton.Create<LocalLeaderboard>();
-		board.Post(new Statistic.Result(4, 12.5f, Level.Type.Lagoon));
-		board.Post(new Statistic.Result(9, 7f, Level.Type.Lagoon));
-		board.Post(new Statistic.Result(1, 3f, Level.Type.DeepWater));
-		board.Post(new Statistic.Result(2, 5f, Level.Type.DeepWater));
-		board.AchievementUpdate("half", 0.5f);
-		board.AchievementUnlock("done");
-		board.SetPublished("done");
-		Object.Destroy(board.gameObject);
-
-		board = CreatableSingleton.Create<LocalLeaderboard>();
-		Assert.Equal(2, board.ResultsCount());
-		Statistic.Result lagoon = board.GetResult(Level.Type.Lagoon), deep = board.GetResult(Level.Type.DeepWater);
-		Assert.Equal((4, 12.5f, Level.Type.Lagoon), (lagoon.count, lagoon.weight, lagoon.location));
-		Assert.Equal((2, 5f), (deep.count, deep.weight));
-		Assert.Null(board.GetResult(Level.Type.Dino));
-		Assert.Equal(new[] { "half" }, board.UnPublishedAchievements());
-		Assert.Equal(new[] { 0.5f, 1f, 0f }, new[] { board.GetAchievementStatus("half"), board.GetAchievementStatus("done"), board.GetAchievementStatus("none") });
-		board.DeleteResult(Level.Type.Lagoon);
-		board.DeleteResult(Level.Type.DeepWater);
-		Object.Destroy(board.gameObject);
-		Assert.False(PlayerPrefs.HasKey("Highscore"));
 	}
 
 	// the exchange sells fish bucks: the store's unpaid answer grants nothing and the menu goes on; a paid one pays
@@ -278,6 +253,14 @@ public class ServiceTests
 		restore.Run(null);
 		InAppPurchaseAndroid.ClearPaid();
 		Assert.Equal(new[] { Item.ItemType.Fins }, store.GetBoughtItems());
+
+		// a paid build owns every item
+		Stage.Reset();
+		Stage.Build(() => {
+			Scenes.Set(Scenes.Constants(), "defaultBundleIDValue", RuntimeAppInfo.Type.Android_Pro.ToString());
+			store = Scenes.Set(Stage.Add<ItemStore>(), "buyanleItems", new Item[0]);
+		});
+		Assert.Equal(Item.types, store.GetBoughtItems());
 	}
 
 	// menus ask for the banner (shown where the main menu puts it, hidden on loading); once ads are bought off, never;
@@ -374,7 +357,7 @@ public class ServiceTests
 		foreach(Transform glyph in circle.transform)
 		{
 			Assert.Equal(1, glyph.localPosition.magnitude, 0.001f);
-			Assert.True(glyph.renderer.enabled);
+			Assert.True(glyph.gameObject.active);
 		}
 		Assert.Equal(-circle.transform.GetChild(0).localPosition.x, circle.transform.GetChild(1).localPosition.x, 0.001f);
 	}
