@@ -76,6 +76,9 @@ public class LevelTests
 		});
 		float depth = -1;
 		diver.DepthChanged += d => depth = d;
+		// the water follows him over the map, however it is turned
+		Transform water = ((Follow)Object.FindObjectOfType(typeof(Follow))).transform;
+		water.Rotate(Vector3.up * 90);
 
 		Vector3 start = diver.position;
 		float air = diver.airValue;
@@ -93,6 +96,8 @@ public class LevelTests
 		Assert.InRange(yaw, 30, 60);
 		Host.Run(0.5f);
 		Assert.Equal(yaw, diver.rotation.eulerAngles.y, 1);
+		Vector3 gap = water.position - diver.position;
+		Assert.True(new Vector2(gap.x, gap.z).magnitude < 1);
 
 		// the boost pad held: faster, and the air goes half as fast again
 		Hold(boost, 0, 0);
@@ -292,6 +297,16 @@ public class LevelTests
 		Assert.True(fled);
 		Assert.Equal(bitten.maxHealth - shark.damage, bitten.healthValue);
 		Assert.Contains(population.preyFishes, p => p.healthValue == p.maxHealth && p.isBoost && p.moveStrategy is RunAwayStrategy);
+		// one the shark goes for runs from the shark, not from the diver
+		Prey chased = population.preyFishes.First(p => !p.GetComponentsInChildren<RunAwayBehavior>()[0].isActive);
+		RunAwayBehavior run = chased.GetComponentsInChildren<RunAwayBehavior>()[0];
+		shark.Attack(chased);
+		run.Active(chased);
+		Assert.Same(shark, Host.GetField(run, "predator"));
+		// and runs on without it once the shark is killed
+		Assert.True(shark.Hit(diver, shark.maxHealth));
+		Host.Run(1);
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("Error"));
 
 		// a killed fish is replaced by a new one of its kind at the spawner
 		Prey[] before = population.preyFishes;
@@ -343,6 +358,13 @@ public class LevelTests
 		Assert.Equal(new[] { gate[2].position, at(3) }, Map.GetPath(from, at(3)));
 		Assert.Null(Map.GetPath(from, at(5)));
 		Assert.Same(zone[4], Map.GetZone(new Vector3(450, 0, 100)));
+
+		// on a map with no zones a fish has no path to flee by: it stays where it is and the game goes on
+		Stage.Reset();
+		Stage.Build(() => Stage.Add<Map>());
+		RallyPoint rally = RallyPoint.create(Stage.Add<Transform>("Fish"));
+		Assert.True(System.Threading.Tasks.Task.Run(() => new RunAwayStrategy(rally, null, 10)).Wait(5000));
+		Assert.Equal(Vector3.zero, rally.position);
 	}
 
 	[Fact]

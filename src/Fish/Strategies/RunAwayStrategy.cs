@@ -26,7 +26,7 @@ public class RunAwayStrategy : FishMovementStrategy
 			var path = Map.GetPath(rallyPoint.ownerTransform.position, GetSafePlace(rallyPoint.ownerTransform.position, danger == null ? Vector3.zero : danger.position));
 
 			if(path == null || path.Length == 0)
-				continue;
+				return;
 
 			points = new LinkedList<Vector3>(path);
 		}

@@ -36,7 +36,7 @@ public class Water : MonoBehaviour
         time += deltaTime;
         float scaleFactor = wavetile1 + wavescale1 * Mathf.Sin(wavesizespeed * time);
         float translateFactor = (1.0f - scaleFactor) / 2;
-        float scaleFactor2 = wavetile2 + wavescale2 * Mathf.Cos(wavesizespeed * time);
+        float scaleFactor2 = wavetile2 + wavescale2 * Mathf.Cos(wavesizespeed2 * time);
         float translateFactor2 = (1.0f - scaleFactor2) / 2;
         material.SetTextureScale("_WaterTex", Vector2.one * scaleFactor);
         material.SetTextureOffset("_WaterTex", Vector2.one * translateFactor);

@@ -71,7 +71,8 @@ public abstract class Fish : AObject, IControllable, IDamageable, IGameObject, I
                 Type.DolphinFish,
                 Type.HogFish,
                 Type.KingMackerel,
-                Type.RedSnapper,
+                Type.BlueMarlin,
+                Type.JimboPerch,
                 Type.Walleye,
                 Type.NorthenPike
             });

@@ -13,7 +13,7 @@ public class RunAwayBehavior : FishBehavior
 		eventBehavior.EventHappened += OnEventHappened;
 		if (null != Population.current) {
 			foreach (var predator in Population.current.predatorFishes) {
-				if (null != predator.target && null != predator.target.go && predator.target.go.GetInstanceID () == owner.GetInstanceID ()) {
+				if (null != predator.target && null != predator.target.go && predator.target.go.GetInstanceID () == owner.gameObject.GetInstanceID ()) {
 					this.predator = predator;
 				}
 			}
@@ -28,7 +28,7 @@ public class RunAwayBehavior : FishBehavior
 	
 	bool CheckBoost ()
 	{
-		if (null != predator && owner.CanSee (predator.go.transform)) {
+		if (null != predator && null != predator.go && owner.CanSee (predator.go.transform)) {
 			return false;
 		}
 		return !owner.isBoost;

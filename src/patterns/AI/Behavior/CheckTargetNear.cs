@@ -25,6 +25,7 @@ public class CheckTargetNear : IBehavior
 		{
 			if(TargetLose != null)
 				TargetLose();
+			return;
 		}
 
 		if(rallyPoint.isNear(jaw.position) && TargetNear != null)

@@ -24,7 +24,7 @@ public class WalkAriundStrategy : FishMovementStrategy
 			var path = Map.GetPath(rallyPoint.ownerTransform.position, RamdomPointOnMap(rallyPoint.ownerTransform.position));
 
 			if(path == null || path.Length == 0)
-				continue;
+				return;
 
 			points = new LinkedList<Vector3>(path);
 		}

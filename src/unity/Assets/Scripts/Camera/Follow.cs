@@ -7,6 +7,6 @@ public class Follow : MonoBehaviour {
 	void Update() {
 		Vector3 translation = target.position - transform.position;
 		translation.y = 0;
-		transform.Translate(translation);
+		transform.position += translation;
 	}
 }

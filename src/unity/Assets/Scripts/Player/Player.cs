@@ -196,10 +196,11 @@ public class Player : AObject, Storage, IDamageable, IGameObject, IPredator, IPr
 	public bool Hit(IPredator predator, float damage) {
 		if(GetHit != null) GetHit(this, predator);
 
-		healthValue -= (damage / ArmoreValue);
+		float left = healthValue - damage / ArmoreValue;
+		healthValue = left;
 		Statistic.current.hitsTaken++;
 
-		if(healthValue <= 0) {
+		if(left <= 0) {
 			return true;
 		}
 
