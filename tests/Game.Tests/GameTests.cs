@@ -121,11 +121,17 @@ public class GameTests
 		Task t = te.task;
 		Host.Run(4.5f);
 
-		// a first task: one fish of the Lagoon's, paused until the player has read it
+		// a first task: one fish of the Lagoon's, paused until the player has read it; its message
+		// blinks on the HUD, back from the objectives too
 		Fish.Type type = t.purpose.Keys.Single();
 		Assert.Equal(1, t.purpose[type]);
 		Assert.Equal(type, Population.current.taskFishes[0]);
 		Assert.True(t.pauseTask);
+		TapAndWait(te.uibMessage);
+		TapAndWait(objective.uibBack);
+		float uv = te.uiiMessage.uv.y;
+		Host.Run(1);
+		Assert.NotEqual(uv, te.uiiMessage.uv.y);
 		TapAndWait(te.uibMessage);
 		Assert.Equal("Task 1 of 5", objective.uitvTaskLevel.text);
 		Assert.Contains("Reward: F$ 25", objective.uitvText.text);

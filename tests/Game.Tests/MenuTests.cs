@@ -340,6 +340,16 @@ public class MenuTests
 		Tap(settings.uibSensitivity);
 		Host.Click(Stage.ScreenPoint(sensitivity.uitpScroller.position + new Vector3(0.05f, 0, 0)));
 		Assert.Equal(11.75f, Control.current.sensitivity, 2);
+		// dragged and let go past its left end: the least, the point at that end
+		Host.mousePosition = Stage.ScreenPoint(sensitivity.uitpScroller.position);
+		Host.mouseButton = true;
+		Host.Step();
+		Host.mousePosition = Stage.ScreenPoint(sensitivity.uitpScroller.position - new Vector3(1, 0, 0));
+		Host.Step();
+		Host.mouseButton = false;
+		Host.Step();
+		Assert.Equal(2, Control.current.sensitivity, 2);
+		Assert.Equal(-sensitivity.uitpScroller.size.x / 2, sensitivity.uivScrollerPoint.transform.localPosition.x, 3);
 		Tap(sensitivity.uibBack);
 		Assert.True(settings.uilCurrent.show);
 		NoErrors();
@@ -432,6 +442,7 @@ public class MenuTests
 			driver.node = Point(points, "LanguagePoint", Vector3.zero);
 			driver.target = ui.transform.parent;
 			mainPoint = Point(points, "MainPoint", new Vector3(10, 0, 0));
+			mainPoint.path = new Vector3[3]; // kept from a node since removed
 			MoveDecorator move = D<MoveDecorator>(lang);
 			move.goDrimer = driver;
 			move.pathes = new[] { new MoveDecorator.Data { mc = main, ePath = mainPoint } };
@@ -444,7 +455,8 @@ public class MenuTests
 			post.parent = lang;
 			post.newParent = main;
 			main.preDecorator = Chain(main.preDecorator, D<LocalizationDecorator>(main), D<FirstTimeDecorator>(main), music, post);
-			start = First(ui, main, lang);
+			lang.mcLoading = Loading(ui);
+			start = First(ui, main, lang, lang.mcLoading);
 			Case(start, Level.Param.Localization, lang);
 			Case(start, Level.Param.Recomendation, null);
 			RecommendationStartUp recommendation = Stage.Add<RecommendationStartUp>();
@@ -479,6 +491,7 @@ public class MenuTests
 		Tap(lang.uibEnglish);
 		Assert.False(Game.current.pause);
 		Assert.Same(mainPoint, driver.node);
+		Assert.Equal(2, mainPoint.path.Length);
 		Assert.True(driver.target.position.x > 5);
 		Assert.True(main.uilCurrent.show && !lang.uilCurrent.show);
 		Assert.Same(original, lang.uibSpanish.renderer.sharedMaterial);
@@ -486,6 +499,11 @@ public class MenuTests
 		Assert.Equal(Level.Param.Level, Level.current.param);
 		Assert.Equal(30000, Burse.current.ShowMoney());
 		NoErrors();
+
+		// a menu with no path of its own gets control at once
+		lang.GetDelegateControl(main);
+		Tap(lang.uibSpanish);
+		Assert.True(lang.mcLoading.uilCurrent.show && !lang.uilCurrent.show);
 
 		// in a level, the pause menu's decorators save the game: the diver is kept where he is
 		GameMenuController pause = null;

@@ -21,11 +21,12 @@ public class MoveDecorator : Decorator
 	
 	protected override void Job (MenuController mc)
 	{
-		RegisterMove(goDrimer);
 		mcCurrent = mc;
 		
 		if(dictinary.ContainsKey(mcCurrent.delegateController))
-		{goDrimer.MoveToPoint(dictinary[mcCurrent.delegateController], delay);}
+		{RegisterMove(goDrimer); goDrimer.MoveToPoint(dictinary[mcCurrent.delegateController], delay);}
+		else
+		{DelegateControl(goDrimer);}
 	}
 
 	#region logic

@@ -96,6 +96,10 @@ public class SensitivityController : MenuController
 		{
 			vector.x = 1;
 		}
+		else if(vector.x < -1)
+		{
+			vector.x = -1;
+		}
 		
 		OnTouchBeganScroller(tp, vector);
 		Control.current.sensitivity = Constants.current.sensitivityInterval.x + (Constants.current.sensitivityInterval.y - Constants.current.sensitivityInterval.x) / 2 * (vector.x + 1);
@@ -106,6 +110,10 @@ public class SensitivityController : MenuController
 		if(vector.x > 1)
 		{
 			vector.x = 1;
+		}
+		else if(vector.x < -1)
+		{
+			vector.x = -1;
 		}
 		
 		OnTouchBeganScroller(tp, vector);

@@ -86,7 +86,7 @@ public class PlayerStatsController : MenuController {
       break;
     }
     
-    if (counterAudio.time >= 0.533f)
+    if (counterAudio && counterAudio.time >= 0.533f)
     {
       counterAudio.time = 0.192f;
     }

@@ -31,7 +31,7 @@ public class ElementPath : MonoBehaviour {
 
     void UpdatePath()
     {
-        if (path == null || path.Length < 2 + pathNode.Length)
+        if (path == null || path.Length != 2 + pathNode.Length)
             path = new Vector3[2 + pathNode.Length];
         path[0] = transform.parent.position;
         path[path.Length - 1] = transform.position;

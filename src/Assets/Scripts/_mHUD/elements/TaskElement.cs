@@ -29,7 +29,7 @@ public class TaskElement : HUDElementController {
         }
         set {
             if (timer != null) {
-                timer.Pause(value);
+                timer.Pause(!value);
             }
             gameObject.SetActiveRecursively(value);
             if (value) {
@@ -37,7 +37,7 @@ public class TaskElement : HUDElementController {
                     case TaskState.NewTask:
                         uitvTaskDescriptrion.show = false;
                         if (timer != null) {
-                            timer.Pause(value);
+                            timer.Pause(!value);
                         }
                         break;
                     case TaskState.InProgress:
@@ -92,6 +92,9 @@ public class TaskElement : HUDElementController {
         uitvTaskDescriptrion.text = UpdateTexts();
         if (HUDController.current != null) {
             show = HUDController.current.gameObject.active;
+        }
+        if (timer != null) {
+            timer.Stop();
         }
         timer = Timer.Create<DummyTimer>(gameObject);
         timer.SetTime(1);
