@@ -74,7 +74,7 @@ public class GODriver : MonoBehaviour
         else
         {
             nextNode = ePath;
-            return nextNode.path;
+            return (Vector3[])nextNode.path.Clone();
         }
     }
 

@@ -44,7 +44,8 @@ public class Localization
 			return UnityEngine.PlayerPrefs.HasKey("Language");
 		}
 		set{
-			language = language;
+			if(value) language = language;
+			else UnityEngine.PlayerPrefs.DeleteKey("Language");
 		}
 	}
 

@@ -19,6 +19,7 @@ public class GOLocalization : MonoBehaviour {
 		}
 		set{
 			gameObject.SetActiveRecursively(false);
+			gameObject.active = value;
 			foreach(Pair p in dictionary)
 				if(p.language == Localization.current.language)
 					p.go.SetActiveRecursively(value);

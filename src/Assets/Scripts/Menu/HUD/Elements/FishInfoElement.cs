@@ -100,18 +100,20 @@ public class FishInfoElement : HUDElementController
             maxDistance = info.distance;
         }
 
+        Fish nearest = null;
         foreach (Fish fish in Population.current.visibleFish)
         {
             for (float distance = mainCamera.near; distance < maxDistance; distance += fish.size)
             {
                 if (fish.isNear(ray.GetPoint(distance)))
                 {
-                    return fish;
+                    nearest = fish;
+                    maxDistance = distance;
                 }
             }
         }
 
-        return null;
+        return nearest;
     }
     #endregion
 }

@@ -93,8 +93,8 @@ public class InfoElement : HUDElementController
     /// <param name="d">Cuttent depth value</param>
     private void OnDepthChanged(float d)
     {
-        uitvText.text = values[state].ToString() + Localization.current.Translate(ft);
         values[(int)State.Depth] = Mathf.FloorToInt(d);
+        uitvText.text = values[state].ToString() + Localization.current.Translate(ft);
     }
     #endregion
 }
