@@ -487,6 +487,17 @@ public class MenuTests
 		Assert.Equal(30000, Burse.current.ShowMoney());
 		NoErrors();
 
+		// an element added to the UIManager takes taps on its buttons until it is removed
+		UIElement extra = Stage.Add<UIElement>("Extra", UIManager.current);
+		UIButton inner = Stage.Button(extra);
+		int taps = 0;
+		inner.onClicked += b => taps++;
+		UIManager.current.AddElement(extra);
+		Stage.Tap(inner);
+		UIManager.current.RemoveElement(extra);
+		Stage.Tap(inner);
+		Assert.Equal(1, taps);
+
 		// in a level, the pause menu's decorators save the game: the diver is kept where he is
 		GameMenuController pause = null;
 		Host.RegisterScene(Scenes.LagoonScene, () => {

@@ -237,6 +237,15 @@ public class ServiceTests
 		Assert.False(banner.show);
 		Host.Run(0.5f);
 		Assert.Equal("hint", loading.uitvText.text);
+		// with the ad manager gone, a paid no-ads still ends the wait
+		Object.Destroy(Stage.Add<ADManager>());
+		loading.uitvText.text = null;
+		waiting.GetDelegateControl(null);
+		InAppPurchaseIOS.MarkPaid("noads");
+		Stage.Tap(waiting.uibNoADs);
+		InAppPurchaseIOS.ClearPaid();
+		Host.Run(0.5f);
+		Assert.Equal("hint", loading.uitvText.text);
 
 		Stage.Reset();
 		ItemStore store = null;

@@ -92,7 +92,8 @@ public class WaitingController : MenuController
 	
 	private void OnSuccess(string message)
 	{
-		ADManager.current.useADs = false;
+		if(ADManager.current != null)
+			ADManager.current.useADs = false;
 		
 		WaitEnded();
 	}

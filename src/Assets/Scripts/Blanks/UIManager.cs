@@ -71,10 +71,13 @@ public class UIManager : MonoBehaviour
     
     public void RemoveElement(UIElement element)
     {
-        UIEvent ievent = element as UIEvent;
-        if (ievent != null)
+        foreach (var child in element.GetComponentsInChildren<UIElement>(true))
         {
-            elements.Remove(ievent);
+            UIEvent ievent = child as UIEvent;
+            if (ievent != null)
+            {
+                elements.Remove(ievent);
+            }
         }
     }
 
