@@ -18,7 +18,8 @@ public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IX
 	}
 
 	public SerializableDictionary(string fileName){
-		ReadXml(CreateReader(new XmlTextReader(fileName)));
+		using(XmlTextReader reader = CreateReader(new XmlTextReader(fileName)))
+			ReadXml(reader);
 	}
 
 	public SerializableDictionary(TextReader textReader){

@@ -21,8 +21,8 @@ public class ShowUIElements : WaitSomeTime {
 
 	public override void UnRegister () {
 		base.UnRegister ();
-		if(HUDController.current == null)return;
-		for(int i = 0; i < elements.Count; i ++) HUDController.current.uilCurrent.RemoveElement(elements[i]);
+		if(HUDController.current != null)
+			for(int i = 0; i < elements.Count; i ++) HUDController.current.uilCurrent.RemoveElement(elements[i]);
 		foreach(var elem in elements) Destroy(elem.gameObject);
 		if(elements == null)return;
 		elements.Clear();

@@ -76,11 +76,11 @@ public class RadarElement : HUDElementController {
                 alpha = (360 - alpha) % 360;
             }
             float extra = 0;
-            if(alphaAngle + sector < 360 
+            if(alphaAngle + sector >= 360 
                 && alpha < sector) {
                 extra = 360;
             }
-            if (alpha >= alphaAngle && alpha < alphaAngle + sector + extra) {
+            if (alpha + extra >= alphaAngle && alpha + extra < alphaAngle + sector) {
                 int i = OTHER_FISH_INDEX;
                 if(fish is Predator) {
                     i = PREDATOR_INDEX;
