@@ -108,7 +108,8 @@ public class ServiceTests
 	}
 
 	// a level's best result and an unlocked achievement are kept by the local leaderboard across scenes; the menu's
-	// synchronize and achievement decorators send them to the platform's service: GREE on Android, Game Center on iOS
+	// synchronize and achievement decorators send them to the platform's service: GREE on Android (on carrier data
+	// too), Game Center on iOS; a sent result leaves the local list, progress goes as a percentage
 	[Fact]
 	public void ResultsAndAchievementsGoToThePlatformServiceAndAreKeptLocally()
 	{
@@ -117,11 +118,13 @@ public class ServiceTests
 			Stage.Reset();
 			Gree.Score.reported.Clear();
 			Gree.Achievement.reported.Clear();
+			Host.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
 			Gree.Achievement.all.Add(new Gree.Achievement("gree-7", "First catch"));
+			Gree.Achievement.all.Add(new Gree.Achievement("gree-8", "Big catch"));
 			Host.RegisterScene((int)Level.Type.MainMenu, () => {
 				SceneConstants(ios);
 				MainMenuController menu = MainMenu(Stage.Ui());
-				Scenes.Set(Constants.current, "ofAchivementsValue", new[] { new Constants.StringPairString { key = "first_catch", data = "gree-7" } });
+				Scenes.Set(Constants.current, "ofAchivementsValue", new[] { new Constants.StringPairString { key = "first_catch", data = "gree-7" }, new Constants.StringPairString { key = "big_catch", data = "gree-8" } });
 				menu.preDecorator = Stage.Add<SynchronizeDecorator>();
 				menu.preDecorator.decorator = Stage.Add<AchivementDecorator>();
 			});
@@ -131,18 +134,20 @@ public class ServiceTests
 			local.Post(new Statistic.Result(4, 12.5f, Level.Type.Lagoon));
 			local.Post(new Statistic.Result(9, 7f, Level.Type.Lagoon));
 			local.AchievementUnlock("first_catch");
+			local.AchievementUpdate("big_catch", 0.5f);
+			Assert.Equal(12.5f, local.GetResult(Level.Type.Lagoon).weight);
 
 			Host.LoadScene((int)Level.Type.MainMenu);
 			Host.Step();
 			((MenuController)Object.FindObjectOfType(typeof(MainMenuController))).GetDelegateControl(null);
 
-			Assert.Equal(12.5f, CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon).weight);
+			Assert.Null(CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon));
 			if(ios)
-				Assert.Equal(new[] { "Authenticate", "ReportScore lagoon 12", "ReportProgress first_catch 100" }, Host.social.GetRange(0, 3));
+				Assert.Equal(new[] { "Authenticate", "ReportScore lagoon 12", "ReportProgress first_catch 100", "ReportProgress big_catch 50" }, Host.social);
 			else
 			{
 				Assert.Equal(("1181397", 12L), (Gree.Score.reported[0].leaderboardID, Gree.Score.reported[0].value));
-				Assert.Equal(100, Gree.Achievement.reported[0].percentCompleted);
+				Assert.Equal(new[] { 100.0, 50.0 }, Gree.Achievement.reported.ConvertAll(a => a.percentCompleted));
 			}
 			Gree.Achievement.all.Clear();
 		}

@@ -25,14 +25,8 @@ public class AchivementDecorator : Decorator
 		if(achievementQueue.Count == 0)
 		{return;}
 		
-		double sum = 0;
-		foreach(string achievement in achievementQueue)
-		{
-			UnlockOrUpdate(achievement);
-			
-			if(sum == 1)
-			{leaderboard.SetPublished(achievement);}
-		}
+		RegisterLeaderboard(publisher.leaderboard);
+		UnlockOrUpdate(achievementQueue.First.Value);
 	}
 
 
@@ -83,12 +77,17 @@ public class AchivementDecorator : Decorator
 	
 	private void OnUpdatedFailed(Leaderboard l, string id, float progress)
 	{
-		achievementQueue.RemoveFirst();
+		OnUnlockedFailed(l, id);
 	}
 	
 	private void OnUnlockedFailed(Leaderboard l, string id)
 	{
 		achievementQueue.RemoveFirst();
+		
+		if(achievementQueue.Count > 0)
+		{UnlockOrUpdate( achievementQueue.First.Value );}
+		else
+		{UnregisterLeaderboard(l);}
 	}
 	
 	private bool PrepareReport(string id)

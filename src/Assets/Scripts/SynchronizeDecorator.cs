@@ -26,8 +26,8 @@ public class SynchronizeDecorator : Decorator
 		
 		resultQueue = new LinkedList<Statistic.Result>(leaderboard.GetResults());
 			
-		foreach(Statistic.Result result in resultQueue)
-		{publisher.PostResult(result);}
+		RegisterPublisher(publisher);
+		publisher.PostResult(resultQueue.First.Value);
 		
 	}
 	
@@ -47,11 +47,11 @@ public class SynchronizeDecorator : Decorator
 	{
 		Debug.Log("SynchronizeDecorator::OnPosted");
 		
-		if(resultQueue.Count > 1)
+		leaderboard.DeleteResult(resultQueue.First.Value.location);
+		resultQueue.RemoveFirst();
+		
+		if(resultQueue.Count > 0)
 		{
-			leaderboard.DeleteResult(resultQueue.First.Value.location);
-			
-			resultQueue.RemoveFirst();
 			publisher.PostResult(resultQueue.First.Value);
 		}
 		else
@@ -65,6 +65,11 @@ public class SynchronizeDecorator : Decorator
 		Debug.Log("SynchronizeDecorator::OnFailed");
 		
 		resultQueue.RemoveFirst();
+		
+		if(resultQueue.Count > 0)
+		{publisher.PostResult(resultQueue.First.Value);}
+		else
+		{UnregisterPublisher(p);}
 	}
 	
 	

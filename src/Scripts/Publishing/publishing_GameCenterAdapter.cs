@@ -84,6 +84,7 @@ public class GameCenterAdapter : Leaderboard
         if (hasJob == true)
         {
         OnPlayerAuthFailed(BUSY);
+        return;
         }
         hasJob = true;
         if (GameCenterBinding.isGameCenterAvailable() == false)
@@ -107,6 +108,7 @@ public class GameCenterAdapter : Leaderboard
         Debug.Log("Reporting " + score + " " + levelNames[(int)result.location-2]);
         Social.ReportScore (score, levelNames[(int)result.location-2], success =>  {
                         Debug.Log(success ? "Score reported" : "Score report failed");
+                        if (success) NotifyPosteSuccess(); else NotifyPostFailed();
                     });
     }
 
@@ -119,21 +121,23 @@ public class GameCenterAdapter : Leaderboard
 
     public override void AchievementUnlock(string id)
     {
-
+        currentAchievement = id;
+        currentAchievementPercent = MAX_PROGRESS;
         Social.ReportProgress(id, 100, success => {
             Debug.Log("Achievment " + id + (success ? " reported successfully" : " failed to be reported"));
+            if (success) NotifyUnclocked(id); else NotifyUnlockFailed(id);
         }
         );
-        AchievementUpdate(id, 1f);
         Debug.Log("GameCenterAdapter::AchievmentUnlock");
     }
 
     public override void AchievementUpdate(string id, float progress)
     {
         currentAchievement = id;
-        currentAchievementPercent = progress;
-        Social.ReportProgress(id, progress, success => {
+        currentAchievementPercent = ConvertProgress(progress);
+        Social.ReportProgress(id, currentAchievementPercent, success => {
             Debug.Log("Achievment " + id + " with progress " + progress + (success ? " reported successfully" : " failed to be reported"));
+            if (success) NotifyUpdated(id, progress); else NotifyUpdateFailed(id, progress);
         }
         );
     }
@@ -149,6 +153,7 @@ public class GameCenterAdapter : Leaderboard
         if (hasJob == true)
         {
         onFailed(BUSY);
+        return;
         }
         hasJob = true;
         if (GameCenterBinding.isGameCenterAvailable() == false)
@@ -285,7 +290,7 @@ public class GameCenterAdapter : Leaderboard
     {
         UnregisterPlayerAuth();
         RegisterAchivementsReport();
-        GameCenterBinding.reportAchievement(currentAchievement, ConvertProgress(currentAchievementPercent));
+        GameCenterBinding.reportAchievement(currentAchievement, currentAchievementPercent);
     }
 
     private void OnPlayerAuthForReportAchievementFailed(string error)

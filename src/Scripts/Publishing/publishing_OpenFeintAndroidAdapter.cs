@@ -54,7 +54,7 @@ public class OpenFeintAndroidAdapter : Leaderboard
 
     private void Start()
     {
-        if ((Application.internetReachability != NetworkReachability.ReachableViaLocalAreaNetwork)
+        if ((Application.internetReachability == NetworkReachability.NotReachable)
         || (Gree.NetworkErrorDialog.IsConnectedToInternet() == false))
         {
         NetworkErrorDialog.Show();
@@ -101,6 +101,7 @@ public class OpenFeintAndroidAdapter : Leaderboard
             Mathf.FloorToInt(result.weight));
         score.ReportScore((bool success) => {
             Debug.Log(success ? "Report " + score.leaderboardID + " " + score.value + " succeeded" : "Report " + score.leaderboardID + " " + score.value + " failed");
+            HighScoreSubmit(success);
         }
         );
     }
@@ -128,23 +129,28 @@ public class OpenFeintAndroidAdapter : Leaderboard
             if (ga != null && ga.id != null && ga.id == Constants.GetDataFromPairArray(Constants.current.ofAchivements, id))
             {
                 if (ga.percentCompleted == 100)
-                    break;
+                {
+                    NotifyUnclocked(id);
+                    return;
+                }
+                double percent = ga.percentCompleted;
                 ga.percentCompleted = 100;
                 ga.ReportProgress((bool success) =>
                 {
                     Debug.Log("Achievement " + id + " report " + (success ? "succeeded" : "failed"));
+                    if (!success) ga.percentCompleted = percent;
+                    AchievementUnlocked(success);
                 }
                 );
-                break;
+                return;
             }
         }
-        NotifyUnclocked(id);
+        NotifyUnlockFailed(id);
     }
 
     public override void AchievementUpdate(string id, float progress)
     {
         Debug.Log("Attemp to update " + id + " as " + Constants.GetDataFromPairArray(Constants.current.ofAchivements, id));
-        NotifyUpdated(id, progress);
         currentAchievementID = id;
         currentAchievementStatus = progress;
         foreach (Achievement ga in gaList)
@@ -152,9 +158,11 @@ public class OpenFeintAndroidAdapter : Leaderboard
             if (ga.id == Constants.GetDataFromPairArray(Constants.current.ofAchivements, id))
             {
                 ga.percentCompleted = progress * 100;
-                break;
+                ga.ReportProgress(AchievementUpdated);
+                return;
             }
         }
+        NotifyUpdateFailed(id, progress);
     }
 
     // Draw the achievements

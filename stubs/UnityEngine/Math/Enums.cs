@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
-	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
 	public enum FullScreenMovieControlMode { Hidden = 3 }
 
