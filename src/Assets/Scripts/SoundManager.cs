@@ -20,7 +20,7 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	// indexed by Clip
-	public AudioClip[] clips;
+	public AudioClip[] clips = new AudioClip[0];
 
 	private static SoundManager manager;
 
