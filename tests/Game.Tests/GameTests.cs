@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// jobs 12-17 in the Lagoon: tasks, tutorial, items, pause menu, game over and win, results; the task's and the item store's rules
+// the Lagoon: tasks, tutorial, items, pause menu, game over and win, results; the task's and the item store's rules
 public class GameTests
 {
 	static StartMenuController start;

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// jobs 18-21 and 24: save and resume, leaderboards, purchases, ads, scene effects
+// save and resume, leaderboards, purchases, ads, scene effects
 public class ServiceTests
 {
 	// the Lagoon as its scene file holds it, with the diver's fins and air tanks on sale
