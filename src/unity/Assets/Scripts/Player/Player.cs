@@ -148,7 +148,7 @@ public class Player : AObject, Storage, IDamageable, IGameObject, IPredator, IPr
 		fixedTimer.OnTick += OnFixedTimerTick;
 	}
 
-	private void OnCollisionStay(Collision OnDelayEnded) {
+	private void OnCollisionStay(Collision collision) {
 		rigidbody.velocity = Vector3.zero;
 	}
 
