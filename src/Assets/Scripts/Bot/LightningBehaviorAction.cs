@@ -22,9 +22,9 @@ public class LightningBehaviorAction : TransitionBehaviorAction
 				if (fish == source) {
 					continue;
 				}
-				var vector = (fish.go.transform.position - electricEel.transform.position).sqrMagnitude;
-				if (vector < sqrRadius) {
-					fish.Hit (electricEel, nominalDemage * Mathf.Pow (Mathf.PI, -vector / radius));
+				var sqrDistance = (fish.go.transform.position - electricEel.transform.position).sqrMagnitude;
+				if (sqrDistance < sqrRadius) {
+					fish.Hit (electricEel, nominalDemage * Mathf.Pow (Mathf.PI, -sqrDistance / radius));
 				}
 			}
 		}
