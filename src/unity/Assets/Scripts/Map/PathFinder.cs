@@ -45,16 +45,16 @@ public class PathFinder {
 		}
 
 		float distance = float.PositiveInfinity;
-		Zone _return = null;
+		Zone nearest = null;
 
 		foreach (Zone zone1 in zones) {
-			float ret = Vector3.Distance(zone1.position, point) - zone1.radius;
-			if(ret < distance) {
-				distance = ret;
-				_return = zone1;
+			float edgeDistance = Vector3.Distance(zone1.position, point) - zone1.radius;
+			if(edgeDistance < distance) {
+				distance = edgeDistance;
+				nearest = zone1;
 			}
 		}
-		return _return;
+		return nearest;
 	}
 
 
@@ -153,8 +153,8 @@ public class PathFinder {
 			array = new Path[width * height];
 		}
 
-		public void put(int x, int y, Path paths) {
-			array[y * height + x] = paths;
+		public void put(int x, int y, Path path) {
+			array[y * height + x] = path;
 		}
 		public Path get(int x, int y) {
 			return array[y * height + x];
