@@ -123,7 +123,7 @@ public class GameCenterAdapter : Leaderboard
     {
         currentAchievement = id;
         currentAchievementPercent = MAX_PROGRESS;
-        Social.ReportProgress(id, 100, success => {
+        Social.ReportProgress(id, MAX_PROGRESS, success => {
             Debug.Log("Achievment " + id + (success ? " reported successfully" : " failed to be reported"));
             if (success) NotifyUnclocked(id); else NotifyUnlockFailed(id);
         }

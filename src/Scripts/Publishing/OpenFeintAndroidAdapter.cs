@@ -128,13 +128,13 @@ public class OpenFeintAndroidAdapter : Leaderboard
         {
             if (ga != null && ga.id != null && ga.id == Constants.GetDataFromPairArray(Constants.current.ofAchivements, id))
             {
-                if (ga.percentCompleted == 100)
+                if (ga.percentCompleted == MAX_PROGRESS)
                 {
                     NotifyUnclocked(id);
                     return;
                 }
                 double percent = ga.percentCompleted;
-                ga.percentCompleted = 100;
+                ga.percentCompleted = MAX_PROGRESS;
                 ga.ReportProgress((bool success) =>
                 {
                     Debug.Log("Achievement " + id + " report " + (success ? "succeeded" : "failed"));
@@ -157,7 +157,7 @@ public class OpenFeintAndroidAdapter : Leaderboard
         {
             if (ga.id == Constants.GetDataFromPairArray(Constants.current.ofAchivements, id))
             {
-                ga.percentCompleted = progress * 100;
+                ga.percentCompleted = progress * MAX_PROGRESS;
                 ga.ReportProgress(AchievementUpdated);
                 return;
             }
