@@ -27,9 +27,9 @@ public class UIDictionary : UIElement
 
 	void Start()
 	{
-		foreach(var key in dictionary.Values)
+		foreach(var element in dictionary.Values)
 		{
-			key.show = false;
+			element.show = false;
 		}
 	}
 
