@@ -90,8 +90,8 @@ public class LocalLeaderboard : Leaderboard
     private Dictionary<string, Statistic.Result> ReadResults()
     {
         Dictionary<string, Statistic.Result> toReturn = new Dictionary<string, Statistic.Result>();
-        string[] buffer1 = PlayerPrefs.GetString("Highscore", string.Empty).Split(":"[0]);
-        foreach (string top in buffer1)
+        string[] highscores = PlayerPrefs.GetString("Highscore", string.Empty).Split(":"[0]);
+        foreach (string top in highscores)
         {
         string[] resultString = top.Split(";"[0]);
         if (resultString.Length != 3)

@@ -47,7 +47,7 @@ public class OpenFeintAndroidAdapter : Leaderboard
         }
         loadedAchievementPics++;
     }
-    private void LoadAchievementPic(bool s)
+    private void LoadAchievementPic(bool success)
     {
         AchievementPicLoader();
     }
