@@ -62,6 +62,6 @@ public class BuyDialogController : MenuController
 	}
 
 	private void UpdateText(){
-		uitvFishBucks.text = string.Format(Constants.current.numFormat, (int) Burse.current.ShowMoney());
+		uitvFishBucks.text = string.Format(Constants.current.numFormat, Burse.current.ShowMoney());
 	}
 }

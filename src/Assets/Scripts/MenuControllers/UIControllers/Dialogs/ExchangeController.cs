@@ -56,6 +56,6 @@ public class ExchangeController : MenuController{
 	}
 	
 	private void UpdateText(){
-		uitvFishBucks.text = string.Format(Constants.current.numFormat, (int) Burse.current.ShowMoney());
+		uitvFishBucks.text = string.Format(Constants.current.numFormat, Burse.current.ShowMoney());
 	}
 }

@@ -61,7 +61,7 @@ public class GalleryController : MenuController
 			uibFacebook.show = false;
 			uibBack.show = false;
 		}
-		uitvFishBucks.text = string.Format(Constants.current.numFormat, (int) Burse.current.ShowMoney());
+		uitvFishBucks.text = string.Format(Constants.current.numFormat, Burse.current.ShowMoney());
 		uitvWeight.text = string.Format(Constants.current.numFormat, Statistic.current.weight);
     if(LocationConfig.current == null)
       return;
