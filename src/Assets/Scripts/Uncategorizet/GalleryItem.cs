@@ -4,13 +4,13 @@ public class GalleryItem : ObjectivesItem {
 
     public float minSize = 0.6f;
     public float maxSize = 0.65f;
-    private readonly float sqrt2 = 2.828427f;
+    private readonly float twoSqrt2 = 2.828427f;
 
     public float weight {
         set {
             float size = Mathf.Clamp(value, minSize, maxSize);
             uivBack.size = new Vector2(size, size);
-            size /= sqrt2;
+            size /= twoSqrt2;
             uitvCount.transform.localPosition = new Vector3(size, -size, uitvCount.transform.localPosition.z);
         }
     }
