@@ -49,7 +49,7 @@ public class GameWinElement : HUDElementController
     {
         if (fish.type == fishType && HUDController.current != null)
         {
-            OnReloaded();
+            Win();
         }
     }
 
@@ -57,7 +57,7 @@ public class GameWinElement : HUDElementController
     /// <summary>
     /// End winning event - setup and run RunAway event method
     /// </summary>
-    private void OnReloaded()
+    private void Win()
     {
         mcGameOver.uitvText.text = winText;
         mcGameOver.showBack = false;
