@@ -25,13 +25,13 @@ public class DefaultLanguageController : MenuController
 		
 		Level.current.param = Level.Param.Level;
 		Level.current.nextLevel = Level.current.type;
-		bool cnt = false;
+		bool languageChanged = false;
 		if(instanceID == uibEnglish.GetInstanceID()){
-			cnt = SetLanguage(SystemLanguage.English);
+			languageChanged = SetLanguage(SystemLanguage.English);
 		}else if(instanceID == uibSpanish.GetInstanceID()){
-			cnt = SetLanguage(SystemLanguage.Spanish);
+			languageChanged = SetLanguage(SystemLanguage.Spanish);
 		}
-		if(cnt) DelegateControl(mcLoading);
+		if(languageChanged) DelegateControl(mcLoading);
 		else DelegateControl(mcMainMenu);
 	}
 	
