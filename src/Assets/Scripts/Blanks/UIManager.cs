@@ -22,7 +22,7 @@ public class UIManager : MonoBehaviour
         c.clearFlags = CameraClearFlags.Depth;
         c.cullingMask = 1 << 8;
 
-        UIManager manager = go.AddComponent<UIManager>() as UIManager;
+        UIManager manager = go.AddComponent<UIManager>();
         manager.tag = UIManager.ClassName;
 
         Camera mainCamera = Camera.main;
