@@ -45,7 +45,7 @@ public class SettingsController : MenuController
 		
 		
 		uiiMute.ChangeState(!Game.current.mute ? 0 : 1);
-		uiiControl.ChangeState((int)Control.current.type == 0 ? 0 : 1);
+		uiiControl.ChangeState(Control.current.type == Control.Type.Joystick ? 0 : 1);
 	}
 	
 	protected override void UnRegisterButtons ()
@@ -88,7 +88,7 @@ public class SettingsController : MenuController
 		}
 		else if(b.name == uibControl.name)
 		{
-			if( (int)Control.current.type == 0)
+			if( Control.current.type == Control.Type.Joystick)
 			{
 				Control.current.type = Control.Type.Accelerometer;
 				uiiControl.ChangeState(1);
