@@ -34,12 +34,12 @@ public class ShootController : MenuController
 		{go.SetActiveRecursively(true);}
 	}
 	
-	private void OnSpearHit (IDamageable obj)
+	private void OnSpearHit (IDamageable target)
 	{
 		Statistic.current.spearsHit++;
 		
 		DummyTimer time = Timer.Create<DummyTimer>();
-		time.SetTime( (obj is IPredator) ? PREDATOR_DELAY : PREY_DELAY);
+		time.SetTime( (target is IPredator) ? PREDATOR_DELAY : PREY_DELAY);
 		
 		time.OnTimeIsUp += (Timer t)=>{t.Stop(); DelegateControlToParent(); };
 	}
