@@ -83,7 +83,7 @@ public class Game {
     /// </value>
     public Difficulty	difficulty {
         get {
-            return (Difficulty)(PlayerPrefs.HasKey(Constants.DIFFICULTY) ? PlayerPrefs.GetInt(Constants.DIFFICULTY) : 0);
+            return (Difficulty)(PlayerPrefs.HasKey(Constants.DIFFICULTY) ? PlayerPrefs.GetInt(Constants.DIFFICULTY) : (int)Difficulty.Easy);
         }
         set {
             PlayerPrefs.SetInt(Constants.DIFFICULTY, (int)value);
