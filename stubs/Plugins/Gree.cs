@@ -56,8 +56,10 @@ namespace Gree
 
 		public void ReportProgress(Action<bool> callback)
 		{
-			reported.Add(this);
-			callback(true);
+			bool online = NetworkErrorDialog.IsConnectedToInternet();
+			if(online)
+				reported.Add(this);
+			callback(online);
 		}
 	}
 
@@ -76,8 +78,10 @@ namespace Gree
 
 		public void ReportScore(Action<bool> callback)
 		{
-			reported.Add(this);
-			callback(true);
+			bool online = NetworkErrorDialog.IsConnectedToInternet();
+			if(online)
+				reported.Add(this);
+			callback(online);
 		}
 	}
 

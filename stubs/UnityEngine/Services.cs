@@ -256,14 +256,22 @@ namespace UnityEngine
 			callback?.Invoke(true);
 		}
 
+		static void Report(string call, Action<bool> callback)
+		{
+			if(Application.internetReachability == NetworkReachability.NotReachable)
+				callback?.Invoke(false);
+			else
+				Record(call, callback);
+		}
+
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Record("ReportProgress " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture), callback);
+			Report("ReportProgress " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture), callback);
 		}
 
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
-			Record("ReportScore " + board + " " + score, callback);
+			Report("ReportScore " + board + " " + score, callback);
 		}
 
 		public static void ShowAchievementsUI() { Record("ShowAchievementsUI", null); }

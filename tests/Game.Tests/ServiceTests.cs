@@ -109,16 +109,17 @@ public class ServiceTests
 
 	// a level's best result and an unlocked achievement are kept by the local leaderboard across scenes; the menu's
 	// synchronize and achievement decorators send them to the platform's service: GREE on Android (on carrier data
-	// too), Game Center on iOS; a sent result leaves the local list, progress goes as a percentage
+	// too), Game Center on iOS; a sent result leaves the local list, progress goes as a percentage; offline it stays
 	[Fact]
 	public void ResultsAndAchievementsGoToThePlatformServiceAndAreKeptLocally()
 	{
-		foreach(bool ios in new[] { false, true })
+		foreach((bool ios, NetworkReachability reachability) in new[] { (false, NetworkReachability.ReachableViaCarrierDataNetwork),
+			(true, NetworkReachability.ReachableViaCarrierDataNetwork), (false, NetworkReachability.NotReachable) })
 		{
 			Stage.Reset();
 			Gree.Score.reported.Clear();
 			Gree.Achievement.reported.Clear();
-			Host.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+			Host.internetReachability = reachability;
 			Gree.Achievement.all.Add(new Gree.Achievement("gree-7", "First catch"));
 			Gree.Achievement.all.Add(new Gree.Achievement("gree-8", "Big catch"));
 			Host.RegisterScene((int)Level.Type.MainMenu, () => {
@@ -141,9 +142,14 @@ public class ServiceTests
 			Host.Step();
 			((MenuController)Object.FindObjectOfType(typeof(MainMenuController))).GetDelegateControl(null);
 
-			Assert.Null(CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon));
+			if(reachability == NetworkReachability.NotReachable)
+				Assert.Equal(12.5f, CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon).weight);
+			else
+				Assert.Null(CreatableSingleton.Create<LocalLeaderboard>().GetResult(Level.Type.Lagoon));
 			if(ios)
 				Assert.Equal(new[] { "Authenticate", "ReportScore lagoon 12", "ReportProgress first_catch 100", "ReportProgress big_catch 50" }, Host.social);
+			else if(reachability == NetworkReachability.NotReachable)
+				Assert.Empty(Gree.Score.reported);
 			else
 			{
 				Assert.Equal(("1181397", 12L), (Gree.Score.reported[0].leaderboardID, Gree.Score.reported[0].value));
